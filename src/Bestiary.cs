@@ -119,7 +119,7 @@ namespace ChesterClean
         private void FillEntries()
         {
             //Open our file
-            XDocument loaded = XDocument.Load("Content\\Story\\Bestiary\\Entries.xml");
+            XDocument loaded = XDocument.Load("Content/Story/Bestiary/Entries.xml");
 
             //Get each individual entry and put the values into a list and sort it by the sort value
             //Just to access it like (entry.bst), (entry.id), etc

@@ -23,6 +23,11 @@ namespace ChesterClean
   /// </summary>
   class Global
   {
+    /// <summary>
+    /// Sound channels for SoundMan.PlaySound: Song plays an XACT cue, UI a sound effect.
+    /// </summary>
+    public enum Channel { Song = 0, UI = 1 }
+
     public static IAsyncSaveDevice SaveDevice;
     public static string fileName_options = "Chester_Info";
     public static int iMapNumber = 0, iMapSelection = 0;
@@ -1196,7 +1201,7 @@ namespace ChesterClean
 
     public static void LoadSettings()
     {
-      XDocument document = XDocument.Load("Content\\Settings.xml");
+      XDocument document = XDocument.Load("Content/Settings.xml");
 
       IEnumerable<Pair<string, string>> xList = from entry in document.Descendants("Set")
                                                 select new Pair<string, string>

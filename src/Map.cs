@@ -127,7 +127,7 @@ namespace ChesterClean
             
             // The file path and the background texture both take the Game1.strDemo prefix, so each
             // content variant reads its own map data.
-            XDocument xMapData = XDocument.Load("Content\\" + Game1.strDemo + "MapData\\" + file + ".xml");
+            XDocument xMapData = XDocument.Load("Content/" + Game1.strDemo + "MapData/" + file + ".xml");
 
             strTitle = file;
             Texture2D mario = content.Load<Texture2D>("Map\\character");

@@ -583,7 +583,7 @@ namespace ChesterClean
 
             // This overwrites Content\Settings.xml relative to the working directory. Only display
             // flags, resolution and key bindings are stored; volume and wall-jump options are not.
-            saveData.Save("Content\\" + "Settings" + ".xml");
+            saveData.Save("Content/" + "Settings" + ".xml");
         }
 
         internal void Clear()

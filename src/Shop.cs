@@ -257,7 +257,7 @@ namespace ChesterClean
         private void FillEntries()
         {
             //read data from xml
-            XDocument doc = XDocument.Load("Content\\Story\\Shop\\Items.xml");
+            XDocument doc = XDocument.Load("Content/Story/Shop/Items.xml");
             var vDims = from entry in doc.Descendants("Item")
                         select new
                         {

@@ -10,6 +10,14 @@ namespace ChesterClean
 {
     public class SoundMan
     {
+        /// <summary>
+        /// Channel for PlaySound; Menu is the sound-effect channel used by menus and pop-ups.
+        /// </summary>
+        public static class Sound
+        {
+            public const int Menu = 2;
+        }
+
         private static Dictionary<string, SoundFX> sounds = new Dictionary<string, SoundFX>();
         private static Dictionary<string, SoundFX[]> soundsVariant = new Dictionary<string, SoundFX[]>();
         private static AudioEngine aeSongs;
@@ -41,7 +49,7 @@ namespace ChesterClean
 
         public static void LoadSounds(ContentManager Content)
         {
-            XDocument xSoundDoc = XDocument.Load("Content\\Sound\\SoundData.xml");
+            XDocument xSoundDoc = XDocument.Load("Content/Sound/SoundData.xml");
             var sounds = from sound in xSoundDoc.Descendants("Sound")
                          select new
                          {
