@@ -270,17 +270,17 @@ namespace ChesterClean
             else
                 bSetThumbDisable = false;
 
-            // The direction flag is set when nothing points anywhere: stick inside the 0.15 dead
-            // zone and all direction pads and keys released.
+            // Any direction held (stick past the 0.15 dead zone, a pad direction or a key) blocks
+            // directions for the next frame, so one press moves once.
             if (gpsGamepadState.ThumbSticks.Left.Y > -0.15f && gpsGamepadState.ThumbSticks.Left.Y < 0.15f &&
                 gpsGamepadState.ThumbSticks.Left.X > -0.15f && gpsGamepadState.ThumbSticks.Left.X < 0.15f &&
                 gpsGamepadState.DPad.Up == ButtonState.Released && gpsGamepadState.DPad.Down == ButtonState.Released &&
                 gpsGamepadState.DPad.Left == ButtonState.Released && gpsGamepadState.DPad.Right == ButtonState.Released &&
                 ksKeyState.IsKeyUp(dictKeys["Up"]) && ksKeyState.IsKeyUp(dictKeys["Down"]) &&
                 ksKeyState.IsKeyUp(dictKeys["Left"]) && ksKeyState.IsKeyUp(dictKeys["Right"]))
-                bSetDirDisable = true;
-            else
                 bSetDirDisable = false;
+            else
+                bSetDirDisable = true;
         }
 
         public bool MouseMove()
@@ -332,8 +332,12 @@ namespace ChesterClean
                         Game1.mapMain.MoveTo(iMouseOnValue);
                         break;
                     case 8:
-                        Game1.returnState = Game1.GameState.Map;
+                        // As on the map's Select key, trial mode does not allow map travel; only
+                        // the sound plays.
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOff");
+                        if (Game1.bIsTrialMode)
+                            break;
+                        Game1.returnState = Game1.GameState.Map;
                         Game1.bDrawTransition = true;
                         Game1.mapMain.strNextMap = Game1.mapMain.Selection.Title;
                         break;
@@ -346,6 +350,8 @@ namespace ChesterClean
                     case 19:
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOff");
                         Game1.strPopup = "";
+                        // The prompt's regions go too, or a later click there would still quit.
+                        Game1.lstMouseClicks.Clear();
                         break;
                     case 21:
                         Game1.bQuit = true;
@@ -439,9 +445,14 @@ namespace ChesterClean
             bInputMapDisable = bSetInputMapDisable;
         }
 
+        public bool PressDir(string strDir) //Checks a direction, honouring DirDisable
+        {
+            return PressDir(strDir, false);
+        }
+
         /// <summary>
-        /// With ignoreDisable false, this returns false while nothing directional was held in the
-        /// polled state.
+        /// With ignoreDisable false, this returns false while a direction was already held last
+        /// frame.
         /// </summary>
         public bool PressDir(string strDir, bool ignoreDisable) //Checks if up/down/left/right were pressed
         {
