@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+using EasyStorage;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace ChesterClean.Tests
+{
+    /// <summary>
+    /// Game1's screens, pop-ups and saved progress, driven through UpdateFrame. Keys are fed
+    /// through a fresh ContInput's KeyState; nothing polls the devices, so every frame given a key
+    /// sees a fresh press. Saves go to a folder of the test's own, and the shared state the tests
+    /// change is put back afterwards.
+    /// </summary>
+    public class Game1Tests : IDisposable
+    {
+        private Game1 game = TestGame.Game;
+        private ContInput input = new ContInput();
+        private GameTime gameTime = new GameTime(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1 / 60.0));
+        private string strSaveRoot = Path.Combine(Path.GetTempPath(), "chester-game1-" + Guid.NewGuid().ToString("N"));
+
+        private ContInput contInputGame = Game1.contInput;
+        private IAsyncSaveDevice saveDeviceGame = Global.SaveDevice;
+        private List<int> lstViewedComicsGame = new List<int>(Global.lstViewedComics);
+        private List<int> lstFrostingGame = new List<int>(Global.lstFrosting);
+        private List<int> lstUnlockedLevelsGame = new List<int>(Global.lstUnlockedLevels);
+        private List<int> iActiveStylesGame = new List<int>(Global.iActiveStyles), iUnlockedStylesGame = new List<int>(Global.iUnlockedStyles);
+        private List<int> lstBstCharactersGame = new List<int>(Game1.bst.getLstUnlocked()[0]), lstBstEnemiesGame = new List<int>(Game1.bst.getLstUnlocked()[1]);
+        private int[] iMapSelectedGame = (int[])Game1.mapMain.getLstSelected().Clone();
+        private bool bSpaceExplainedGame = Global.bSpaceExplained, bStylesExplainedGame = Global.bStylesExplained;
+        private int iCashGame = Global.iCash;
+
+        public Game1Tests()
+        {
+            input.UpdateDisable();
+            Game1.contInput = input;
+            Global.SaveDevice = new SharedSaveDevice(strSaveRoot);
+            Game1.lstMouseClicks.Clear();
+        }
+
+        public void Dispose()
+        {
+            Game1.contInput = contInputGame;
+            Global.SaveDevice = saveDeviceGame;
+            Game1.currentState = Game1.GameState.PressStart;
+            Game1.strPopup = "";
+            Game1.bLoading = Game1.bDrawTransition = Game1.bQuit = false;
+            Game1.lstMouseClicks.Clear();
+            Global.lstViewedComics = lstViewedComicsGame;
+            Global.lstFrosting = lstFrostingGame;
+            Global.lstUnlockedLevels = lstUnlockedLevelsGame;
+            Global.iActiveStyles = iActiveStylesGame;
+            Global.iUnlockedStyles = iUnlockedStylesGame;
+            Game1.bst.getLstUnlocked()[0] = lstBstCharactersGame;
+            Game1.bst.getLstUnlocked()[1] = lstBstEnemiesGame;
+            Game1.mapMain.setLstSelected(iMapSelectedGame);
+            Game1.mapMain.SetSelection(iMapSelectedGame[Game1.mapMain.MapNumber]);
+            Global.bSpaceExplained = bSpaceExplainedGame;
+            Global.bStylesExplained = bStylesExplainedGame;
+            Global.iCash = iCashGame;
+            if (Directory.Exists(strSaveRoot))
+                Directory.Delete(strSaveRoot, true);
+        }
+
+        private void Frame(params Keys[] keys)
+        {
+            input.KeyState = new KeyboardState(keys);
+            game.UpdateFrame(gameTime);
+            input.KeyState = new KeyboardState();
+        }
+
+        /// <summary>
+        /// The map as the player stands on it once the start-up notices are done.
+        /// </summary>
+        private void OnQuietMap()
+        {
+            Game1.currentState = Game1.GameState.Map;
+            Global.bSpaceExplained = true;
+            Global.lstViewedComics.Add(Game1.mapMain.Selection.Comic);
+            Frame();
+            Frame();
+        }
+
+        private bool SaveExists()
+        {
+            return File.Exists(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options));
+        }
+
+        #region Screens
+
+        [Fact]
+        public void StartOnTheTitleFadesToTheMap()
+        {
+            Frame();
+            Assert.Contains(Game1.lstMouseClicks, mc => mc.ClickAction == Game1.MouseClickAction.PressStart);
+
+            Frame(Keys.Enter);
+            Assert.True(Game1.bDrawTransition);
+            Assert.Empty(Game1.lstMouseClicks);
+
+            for (int i = 0; i < 20; i++)
+                Frame();
+
+            Assert.Equal(Game1.GameState.Map, Game1.currentState);
+            Assert.False(Game1.bDrawTransition);
+        }
+
+        [Fact]
+        public void QuitPromptOnTheTitleCancelsOrEndsTheGame()
+        {
+            Frame(Keys.Back);
+            Assert.Equal("quitGame", Game1.strPopup);
+
+            // Cancel, by key and by its click id 19: the prompt's regions go with it.
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.Empty(Game1.lstMouseClicks);
+            Game1.strPopup = "quitGame";
+            Game1.lstMouseClicks.Add(new MouseClick(new Rectangle(679, 260, 115, 25), 19, 0));
+            Click(19);
+            Assert.Equal("", Game1.strPopup);
+            Assert.Empty(Game1.lstMouseClicks);
+            Frame();
+            Assert.Equal(Game1.GameState.PressStart, Game1.currentState);
+
+            Game1.strPopup = "quitGame";
+            Frame(Keys.D);
+            Assert.True(Game1.bQuit);
+        }
+
+        /// <summary>
+        /// ContInput takes a click on the region the cursor was over last frame.
+        /// </summary>
+        private void Click(int iAction)
+        {
+            input.MouseActive = true;
+            input.UpdateDisable();
+            input.MouseOnNumber = iAction;
+            input.MsState = new MouseState(0, 0, 0, ButtonState.Pressed, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            input.UpdateClick();
+            input.MsState = new MouseState();
+            input.UpdateDisable();
+        }
+
+        [Fact]
+        public void TravelLoadsTheNextMapAfterTheFadeButNotInTrial()
+        {
+            OnQuietMap();
+            Game1.mapMain.SetSelection(4); // map1's travel item to map2
+
+            Click(8);
+            Assert.True(Game1.bIsTrialMode);
+            Assert.False(Game1.bDrawTransition);
+            Assert.Equal("", Game1.mapMain.strNextMap);
+
+            Game1.bIsTrialMode = false;
+            try
+            {
+                Click(8);
+                for (int i = 0; i < 20; i++)
+                    Frame();
+            }
+            finally
+            {
+                Game1.bIsTrialMode = true;
+            }
+            Assert.Equal("map2", Game1.mapMain.Title);
+            Assert.Equal("", Game1.mapMain.strNextMap);
+            Assert.Equal(Game1.GameState.Map, Game1.currentState);
+
+            Game1.mapMain.Load("map1", game.Content);
+        }
+
+        #endregion
+
+        #region Pop-ups
+
+        [Fact]
+        public void MapKeysOpenTheShopAndTheQuitPromptWhichSavesAndGoesToTheTitle()
+        {
+            OnQuietMap();
+
+            Frame(Keys.S);
+            Assert.Equal("shop", Game1.strPopup);
+            Frame();
+            Assert.Contains(Game1.lstMouseClicks, mc => mc.ClickAction == 16);
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.Empty(Game1.lstMouseClicks);
+            Assert.True(SaveExists());
+            File.Delete(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options));
+
+            Frame(Keys.Back);
+            Assert.Equal("quitMap", Game1.strPopup);
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.False(SaveExists());
+
+            Frame(Keys.Back);
+            Frame(Keys.D);
+            Assert.True(SaveExists());
+            for (int i = 0; i < 20; i++)
+                Frame();
+            Assert.Equal(Game1.GameState.PressStart, Game1.currentState);
+        }
+
+        [Fact]
+        public void NoticesChainOnAndTheStylesExplanationComesOnce()
+        {
+            Game1.strPopup = "spaceExplain1";
+            for (int i = 2; i <= 5; i++)
+            {
+                Frame(Keys.S);
+                Assert.Equal("spaceExplain" + i, Game1.strPopup);
+            }
+            Frame(Keys.D);
+            Assert.Equal("", Game1.strPopup);
+
+            Global.bStylesExplained = false;
+            Game1.strPopup = "unlockStyle3";
+            Frame(Keys.D);
+            Assert.Equal("unlockStyle3p2", Game1.strPopup);
+            Frame(Keys.D);
+            Assert.Equal("styles", Game1.strPopup);
+            Frame(Keys.D);
+            Assert.Equal("", Game1.strPopup);
+
+            Game1.strPopup = "unlockStyle4";
+            Frame(Keys.D);
+            Frame(Keys.D);
+            Assert.Equal("", Game1.strPopup);
+
+            Game1.strPopup = "welcome1.1";
+            Frame(Keys.D);
+            Assert.Equal("welcome1.1p2", Game1.strPopup);
+        }
+
+        [Fact]
+        public void ANewComicIsOfferedOnceShownAndSaved()
+        {
+            Game1.currentState = Game1.GameState.Map;
+            Global.bSpaceExplained = true;
+            Frame();
+            Frame();
+            int iComic = Game1.mapMain.Selection.Comic;
+            Assert.NotEqual(0, iComic);
+            Assert.Equal("newComic", Game1.strPopup);
+
+            Frame(Keys.D);
+            Assert.Equal("comic", Game1.strPopup);
+            Assert.Equal(iComic, Game1.iDisplayCredits);
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.Contains("|" + iComic, File.ReadAllText(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options)));
+
+            Frame();
+            Assert.Equal("", Game1.strPopup);
+        }
+
+        [Fact]
+        public void TheShopNoticeComesOncePerPriceAndOpensTheShop()
+        {
+            OnQuietMap();
+            Global.iCash = Game1.shop.iCurrentPrice;
+
+            Frame();
+            Assert.Equal("buyChar", Game1.strPopup);
+            Frame(Keys.D);
+            Assert.Equal("shop", Game1.strPopup);
+
+            Game1.strPopup = "";
+            Frame();
+            Assert.Equal("", Game1.strPopup);
+        }
+
+        #endregion
+
+        #region Saved progress
+
+        [Fact]
+        public void SavedProgressComesBack()
+        {
+            Global.iCash = 321;
+            Global.lstFrosting.Remove(4);
+            Global.UnlockLevel(5);
+            Global.iUnlockedStyles.Add(3);
+            Game1.bst.getLstUnlocked()[1].Add(2);
+            Game1.mapMain.getLstSelected()[1] = 2;
+            Global.bSpaceExplained = true;
+            Game1.SaveData();
+
+            Global.iCash = 0;
+            Global.lstFrosting = new List<int>(Global.lstLevels);
+            Global.lstUnlockedLevels = new List<int>();
+            Global.iUnlockedStyles = new List<int> { 0 };
+            Global.iActiveStyles = new List<int> { 0 };
+            Game1.bst.getLstUnlocked()[1] = new List<int>();
+            Game1.mapMain.setLstSelected(new int[8]);
+            Global.bSpaceExplained = false;
+
+            Game1.LoadProgress();
+
+            Assert.Equal(321, Global.iCash);
+            Assert.DoesNotContain(4, Global.lstFrosting);
+            Assert.Contains(5, Global.lstUnlockedLevels);
+            Assert.Contains(3, Global.iUnlockedStyles);
+            Assert.Contains(3, Global.iActiveStyles);
+            Assert.Contains(2, Game1.bst.getLstUnlocked()[1]);
+            Assert.Equal(2, Game1.mapMain.Selection.Index);
+            Assert.True(Global.bSpaceExplained);
+            Assert.Equal("", Game1.strPopup);
+        }
+
+        [Fact]
+        public void WithoutASaveNothingIsLoadedAndAnOldSaveGetsTheWelcome()
+        {
+            Global.iCash = 5;
+            Game1.LoadProgress();
+            Assert.Equal(5, Global.iCash);
+            Assert.Equal(lstFrostingGame, Global.lstFrosting);
+            Assert.Equal("", Game1.strPopup);
+
+            Global.SaveDevice.Save(Global.containerName, Global.fileName_options, stream => new XDocument(new XElement("Save", new XElement("cash", 7))).Save(stream));
+            Game1.LoadProgress();
+            Assert.Equal(7, Global.iCash);
+            Assert.Equal("welcome1.1", Game1.strPopup);
+        }
+
+        #endregion
+    }
+}
