@@ -123,8 +123,6 @@ namespace ChesterClean
             }
             else
                 Attacked = false;
-
-            base.Attack(contInput);
         }
 
         public override void SpecialAttack(ContInput contInput)
