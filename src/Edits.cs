@@ -71,6 +71,24 @@ namespace ChesterClean
                 return new Rectangle(0, 0, 0, 0); //an empty rectangle
         }
 
+        //removes the selected objects; an index outside its list (-1 for none) removes nothing
+        public static void RemoveSelected(int iPlat, int iSprite, int iItem, int iEnemy)
+        {
+            if (iPlat >= 0 && iPlat < platforms.Count)
+            {
+                platforms.RemoveAt(iPlat);
+                //the platforms after it move down a place, and so do their sprites' numbers
+                for (int i = iPlat; i < platforms.Count; i++)
+                    platforms[i].UpdateSpritePlat();
+            }
+            if (iSprite >= 0 && iSprite < sprites.Count)
+                sprites.RemoveAt(iSprite);
+            if (iItem >= 0 && iItem < items.Count)
+                items.RemoveAt(iItem);
+            if (iEnemy >= 0 && iEnemy < enemies.Count)
+                enemies.RemoveAt(iEnemy);
+        }
+
         //makes buffer for editing
         public static void MouseBuffer(Character chester)
         {

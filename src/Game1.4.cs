@@ -34,7 +34,7 @@ namespace ChesterClean
         /// </summary>
         public void Load(string name, GameTime gameTime)
         {
-            this.lstMouseClicks.Clear();
+            lstMouseClicks.Clear();
             int i;
             switch (this.iLoadStage)
             {
@@ -45,29 +45,29 @@ namespace ChesterClean
                     this.iSelectedEnemy = 0;
                     this.iColChecks = 0;
                     Global.levelOffset = Vector2.Zero;
-                    this.scrollX = 0;
-                    this.scrollY = 0;
-                    this.platforms.Clear();
-                    this.sprites.Clear();
-                    this.enemies.Clear();
-                    this.enemyTriggers.Clear();
-                    this.items.Clear();
-                    this.bulletsEnemy.Clear();
-                    this.bulletsUser.Clear();
-                    this.bulletsUserSpecial.Clear();
+                    scrollX = 0;
+                    scrollY = 0;
+                    Game1.platforms.Clear();
+                    Game1.sprites.Clear();
+                    enemies.Clear();
+                    enemyTriggers.Clear();
+                    items.Clear();
+                    bulletsEnemy.Clear();
+                    bulletsUser.Clear();
+                    bulletsUserSpecial.Clear();
                     // Global.iCharacter must be a valid index into lstCharacters. Every character
                     // is reset, not just the active one.
-                    this.charActive = this.lstCharacters[Global.iCharacter];
-                    foreach (Character items in this.lstCharacters)
+                    charActive = lstCharacters[Global.iCharacter];
+                    foreach (Character items in lstCharacters)
                     {
                         items.Reset();
                     }
-                    this.charActive.UpdateAmmo();
-                    this.charActive.UpdateLifebar();
-                    this.charActive.UpdateExp(0);
+                    charActive.UpdateAmmo();
+                    charActive.UpdateLifebar();
+                    charActive.UpdateExp(0);
                     // These bloom settings are replaced in stage 1 once the map's style is known.
-                    this.bloom.Settings = BloomSettings.PresetSettings[Global.iStyle];
-                    this.LoadCharacterSheets();
+                    bloom.Settings = BloomSettings.PresetSettings[Global.iStyle];
+                    LoadCharacterSheets();
                     Global.strLastLevel = name;
 
                     // The level name decides which journal entry is unlocked, using substring
@@ -75,57 +75,57 @@ namespace ChesterClean
                     // Candy only. The alert is shown only when UnlockEntry returns true.
                     if (name.Contains("Candy"))
                     {
-                        if (this.bst.UnlockEntry(2, 16))
+                        if (bst.UnlockEntry(2, 16))
                         {
-                            this.iDrawAlertParam = 16;
-                            this.iDrawAlertType = 7;
-                            this.iDrawAlertCounter = 255;
+                            iDrawAlertParam = 16;
+                            iDrawAlertType = 7;
+                            iDrawAlertCounter = 255;
                         }
                     }
                     else if (name.Contains("Cave") || name.Contains("Forest"))
                     {
-                        if (this.bst.UnlockEntry(2, 13))
+                        if (bst.UnlockEntry(2, 13))
                         {
-                            this.iDrawAlertParam = 13;
-                            this.iDrawAlertType = 7;
-                            this.iDrawAlertCounter = 255;
+                            iDrawAlertParam = 13;
+                            iDrawAlertType = 7;
+                            iDrawAlertCounter = 255;
                         }
 
                     }
                     else if (name.Contains("City"))
                     {
-                        if (this.bst.UnlockEntry(2, 14))
+                        if (bst.UnlockEntry(2, 14))
                         {
-                            this.iDrawAlertParam = 14;
-                            this.iDrawAlertType = 7;
-                            this.iDrawAlertCounter = 255;
+                            iDrawAlertParam = 14;
+                            iDrawAlertType = 7;
+                            iDrawAlertCounter = 255;
                         }
 
                     }
                     else if (name.Contains("Des"))
                     {
-                        if (this.bst.UnlockEntry(2, 15))
+                        if (bst.UnlockEntry(2, 15))
                         {
-                            this.iDrawAlertParam = 15;
-                            this.iDrawAlertType = 7;
-                            this.iDrawAlertCounter = 255;
+                            iDrawAlertParam = 15;
+                            iDrawAlertType = 7;
+                            iDrawAlertCounter = 255;
                         }
 
                     }
                     else if (name.Contains("Space"))
                     {
-                        if (this.bst.UnlockEntry(2, 17))
+                        if (bst.UnlockEntry(2, 17))
                         {
-                            this.iDrawAlertParam = 17;
-                            this.iDrawAlertType = 7;
-                            this.iDrawAlertCounter = 255;
+                            iDrawAlertParam = 17;
+                            iDrawAlertType = 7;
+                            iDrawAlertCounter = 255;
                         }
                     }
 
                     // The map is read here and kept in doc for every later stage, so stage 0 must
                     // run before the others. The path is the content folder plus strDemo plus the
                     // level name, so a missing file throws and the stage never completes.
-                    this.doc = System.Xml.Linq.XDocument.Load("Content\\" + this.strDemo + "MapData\\" + name + ".xml");
+                    this.doc = System.Xml.Linq.XDocument.Load("Content/" + strDemo + "MapData/" + name + ".xml");
                     this.iLoadStageCompleted = 0;
                     break;
 
@@ -155,7 +155,7 @@ namespace ChesterClean
                     Global.iStyleOverride = int.Parse(this.strStyleOverride);
                     Global.iStyle = int.Parse(this.strStyleOverride);
                     this.UpdateStyle(Global.iStyle);
-                    this.bloom.Settings = BloomSettings.PresetSettings[Global.iStyle];
+                    bloom.Settings = BloomSettings.PresetSettings[Global.iStyle];
                     this.strStyles = new List<string>();
                     // A style is loaded if it is active or if it is this map's override, so the
                     // override's textures always exist. List order follows style ids 0 to 7, and
@@ -179,7 +179,7 @@ namespace ChesterClean
 
                     this.strBg = this.doc.Root.Element("bg").Value;
                     this.strSong = this.doc.Root.Element("song").Value;
-                    this.strAmb = this.doc.Root.Element("amb").Value;
+                    strAmb = this.doc.Root.Element("amb").Value;
                     i = 0;
 
                     this.t2Clouds.Clear();
@@ -211,11 +211,11 @@ namespace ChesterClean
                         // is reached.
                         if (i == 0)
                         {
-                            if (File.Exists("Content\\Styles\\" + str + "\\" + str + "_" + this.strBg + "_" + this.strLevelShade + ".xnb"))
+                            if (File.Exists("Content/Styles/" + str + "/" + str + "_" + this.strBg + "_" + this.strLevelShade + ".xnb"))
                             {
                                 this.t2Bg = this.Content.Load<Texture2D>("Styles//" + str + "//" + str + "_" + this.strBg + "_" + this.strLevelShade);
                             }
-                            else if (File.Exists("Content\\Styles\\" + str + "\\" + str + "_bg_" + this.strLevelShade + ".xnb"))
+                            else if (File.Exists("Content/Styles/" + str + "/" + str + "_bg_" + this.strLevelShade + ".xnb"))
                             {
                                 this.t2Bg = this.Content.Load<Texture2D>("Styles//" + str + "//" + str + "_bg_" + this.strLevelShade);
                             }
@@ -235,11 +235,11 @@ namespace ChesterClean
                         }
                         else
                         {
-                            if (File.Exists("Content\\Styles\\" + str + "\\" + str + "_" + this.strBg + "_" + this.strLevelShade + ".xnb"))
+                            if (File.Exists("Content/Styles/" + str + "/" + str + "_" + this.strBg + "_" + this.strLevelShade + ".xnb"))
                             {
                                 this.t2Bg = this.Content.Load<Texture2D>("Styles//" + str + "//" + str + "_" + this.strBg + "_" + this.strLevelShade);
                             }
-                            else if (File.Exists("Content\\Styles\\" + str + "\\" + str + "_bg_" + this.strLevelShade + ".xnb"))
+                            else if (File.Exists("Content/Styles/" + str + "/" + str + "_bg_" + this.strLevelShade + ".xnb"))
                             {
                                 this.t2Bg = this.Content.Load<Texture2D>("Styles//" + str + "//" + str + "_bg_" + this.strLevelShade);
                             }
@@ -340,7 +340,7 @@ namespace ChesterClean
                         // sheets, keyed by style id. Integer fields use int.Parse, so a decimal
                         // value such as "12.5" throws. Float fields are parsed with the invariant
                         // culture, so "0.5" reads the same whatever the system locale is.
-                        this.platforms.Add(new Platform(new Sprite(this.lstDictPlats[this.strStyles[0]][plat.pTxtr], new Vector2((float)int.Parse(plat.pX), (float)int.Parse(plat.pY)), int.Parse(plat.pWidth), int.Parse(plat.pHeight), int.Parse(plat.pFrame), int.Parse(plat.pRow), float.Parse(plat.pLayer, System.Globalization.CultureInfo.InvariantCulture)), int.Parse(plat.pFrameLast), int.Parse(plat.pSolid), int.Parse(plat.pGroup), float.Parse(plat.pSpeed, System.Globalization.CultureInfo.InvariantCulture), new Vector2((float)int.Parse(plat.pSlideX), (float)int.Parse(plat.pSlideY)), float.Parse(plat.pSlip, System.Globalization.CultureInfo.InvariantCulture), float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture), int.Parse(plat.pLife), int.Parse(plat.pOrbitRad), bool.Parse(plat.pVanish), bool.Parse(plat.pDest), bool.Parse(plat.pOrbit), bool.Parse(plat.pActiv), bool.Parse(plat.pDeactiv), int.Parse(plat.pActivDelay), bool.Parse(plat.pLoop)));
+                        Game1.platforms.Add(new Platform(new Sprite(this.lstDictPlats[this.strStyles[0]][plat.pTxtr], new Vector2((float)int.Parse(plat.pX), (float)int.Parse(plat.pY)), int.Parse(plat.pWidth), int.Parse(plat.pHeight), int.Parse(plat.pFrame), int.Parse(plat.pRow), float.Parse(plat.pLayer, System.Globalization.CultureInfo.InvariantCulture)), int.Parse(plat.pFrameLast), int.Parse(plat.pSolid), int.Parse(plat.pGroup), float.Parse(plat.pSpeed, System.Globalization.CultureInfo.InvariantCulture), new Vector2((float)int.Parse(plat.pSlideX), (float)int.Parse(plat.pSlideY)), float.Parse(plat.pSlip, System.Globalization.CultureInfo.InvariantCulture), float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture), int.Parse(plat.pLife), int.Parse(plat.pOrbitRad), bool.Parse(plat.pVanish), bool.Parse(plat.pDest), bool.Parse(plat.pOrbit), bool.Parse(plat.pActiv), bool.Parse(plat.pDeactiv), int.Parse(plat.pActivDelay), bool.Parse(plat.pLoop)));
                         int ind = 0;
 
                         foreach (string style in this.strStyles)
@@ -352,18 +352,18 @@ namespace ChesterClean
                                 // passed to the constructor. Every other style adds its own
                                 // texture for the same Txtr key, and stage 3 loaded one for each
                                 // style.
-                                this.platforms[this.platforms.Count<Platform>() - 1].Image.Sheets.Add(this.dictStyleIds[str], this.lstDictPlats[this.strStyles[ind]][plat.pTxtr]);
+                                Game1.platforms[Game1.platforms.Count<Platform>() - 1].Image.Sheets.Add(this.dictStyleIds[str], this.lstDictPlats[this.strStyles[ind]][plat.pTxtr]);
                             }
                             ind++;
                         }
 
-                        this.platforms[this.platforms.Count<Platform>() - 1].Image.Texture = Global.iStyle;
-                        this.platforms[this.platforms.Count<Platform>() - 1].GroundType = plat.pGround;
+                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].Image.Texture = Global.iStyle;
+                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].GroundType = plat.pGround;
 
                         if (bool.Parse(plat.pVanish))
-                        { this.platforms[this.platforms.Count<Platform>() - 1].On = false; }
+                        { Game1.platforms[Game1.platforms.Count<Platform>() - 1].On = false; }
 
-                        this.platforms[this.platforms.Count<Platform>() - 1].TimeOffset = float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture);
+                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].TimeOffset = float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture);
 
                         // iLastGroupId ends as the highest group id in the map. It is only raised
                         // here and is not reset in stage 0, so a value left over from an earlier
@@ -387,7 +387,7 @@ namespace ChesterClean
 
                         int iTemp = int.Parse(p.pmGroup);
 
-                        foreach (Platform plat in this.platforms)
+                        foreach (Platform plat in Game1.platforms)
                         {
                             // Path nodes are added in document order, so the order of platMove
                             // elements in the file is the order of the path. A group with no
@@ -487,38 +487,38 @@ namespace ChesterClean
                         else
                         { eff = (SpriteEffects)SpriteEffects.None; }
 
-                        this.sprites.Add(new Sprite(this.lstDictBgSprites[this.strStyles[0]][bgSprite.sTxtr], position, width, height, 0, 0, layer));
-                        this.iLastSprite = this.sprites.Count<Sprite>() - 1;
+                        Game1.sprites.Add(new Sprite(this.lstDictBgSprites[this.strStyles[0]][bgSprite.sTxtr], position, width, height, 0, 0, layer));
+                        this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
                         int ind = 0;
                         foreach (string style in this.strStyles)
                         {
                             string str = style;
                             if (ind > 0)
                             {
-                                this.sprites[this.iLastSprite].Sheets.Add(this.dictStyleIds[str], this.lstDictBgSprites[this.strStyles[ind]][bgSprite.sTxtr]);
+                                Game1.sprites[this.iLastSprite].Sheets.Add(this.dictStyleIds[str], this.lstDictBgSprites[this.strStyles[ind]][bgSprite.sTxtr]);
                             }
                             ind++;
                         }       
-                        this.sprites[this.iLastSprite].Texture = Global.iStyle;
+                        Game1.sprites[this.iLastSprite].Texture = Global.iStyle;
 
-                        this.sprites[this.iLastSprite].Effect = eff;
+                        Game1.sprites[this.iLastSprite].Effect = eff;
                         // Each sprite adds ind/1e9 to its layer, and ind always equals
                         // strStyles.Count after the loop above. For example, with 3 styles a layer
                         // of 0.5 becomes 0.500000003. This offset is the same for every sprite in
                         // one load, so it does not separate sprites that share a layer.
-                        this.sprites[this.iLastSprite].Layer = layer + (float)ind / 1000000000;
-                        this.sprites[this.iLastSprite].Scale = scale;
-                        this.sprites[this.iLastSprite].DepthScroll = false;
-                        this.sprites[this.iLastSprite].Shade = false;
-                        this.sprites[this.iLastSprite].Scrolling = true;
-                        this.sprites[this.iLastSprite].Tint = new Color(tintR, tintG, tintB);
-                        this.sprites[this.iLastSprite].Speed = new Vector2(speedX, speedY);
-                        this.sprites[this.iLastSprite].ScrollingValue = scroll;
-                        this.sprites[this.iLastSprite].Background = true;
-                        this.sprites[this.iLastSprite].Origin = Vector2.Zero;
+                        Game1.sprites[this.iLastSprite].Layer = layer + (float)ind / 1000000000;
+                        Game1.sprites[this.iLastSprite].Scale = scale;
+                        Game1.sprites[this.iLastSprite].DepthScroll = false;
+                        Game1.sprites[this.iLastSprite].Shade = false;
+                        Game1.sprites[this.iLastSprite].Scrolling = true;
+                        Game1.sprites[this.iLastSprite].Tint = new Color(tintR, tintG, tintB);
+                        Game1.sprites[this.iLastSprite].Speed = new Vector2(speedX, speedY);
+                        Game1.sprites[this.iLastSprite].ScrollingValue = scroll;
+                        Game1.sprites[this.iLastSprite].Background = true;
+                        Game1.sprites[this.iLastSprite].Origin = Vector2.Zero;
                         // Scrolling is set true a few lines above and then set false here, so
                         // background sprites always end with Scrolling false.
-                        this.sprites[this.iLastSprite].Scrolling = false;
+                        Game1.sprites[this.iLastSprite].Scrolling = false;
                     }
 
                     this.iLoadStageCompleted = 4;
@@ -626,35 +626,35 @@ namespace ChesterClean
                             {
                                 eff = (SpriteEffects)SpriteEffects.None;
                             }
-                            this.sprites.Add(new Sprite(this.lstDictSprites[this.strStyles[0]][sprite.sTxtr], position, width, height, frame, row, layer));
-                            this.iLastSprite = this.sprites.Count<Sprite>() - 1;
+                            Game1.sprites.Add(new Sprite(this.lstDictSprites[this.strStyles[0]][sprite.sTxtr], position, width, height, frame, row, layer));
+                            this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
                             int ind = 0;
                             foreach (string style in this.strStyles)
                             {
                                 string str = style;
                                 if (ind > 0)
                                 {
-                                    this.sprites[this.iLastSprite].Sheets.Add(this.dictStyleIds[str], this.lstDictSprites[this.strStyles[ind]][sprite.sTxtr]);
+                                    Game1.sprites[this.iLastSprite].Sheets.Add(this.dictStyleIds[str], this.lstDictSprites[this.strStyles[ind]][sprite.sTxtr]);
                                 }
                                 ind++;
                             }
 
-                            this.sprites[this.iLastSprite].Texture = Global.iStyle;
-                            this.sprites[this.iLastSprite].Effect = eff;
-                            this.sprites[this.iLastSprite].Rotation = rotation;
-                            this.sprites[this.iLastSprite].Layer = layer + (float)ind / 1000000000;
-                            this.sprites[this.iLastSprite].Scale = scale;
-                            this.sprites[this.iLastSprite].FrameWidth = frameWidth;
-                            this.sprites[this.iLastSprite].FrameHeight = frameHeight;
-                            this.sprites[this.iLastSprite].FrameFirst = frameFirst;
-                            this.sprites[this.iLastSprite].FrameLast = frameLast;
-                            this.sprites[this.iLastSprite].DepthScroll = depth;
-                            this.sprites[this.iLastSprite].QuickScroll = quick;
-                            this.sprites[this.iLastSprite].FrameDelay = frameDelay;
-                            this.sprites[this.iLastSprite].Shade = shade;
-                            this.sprites[this.iLastSprite].Scrolling = scrolling;
-                            this.sprites[this.iLastSprite].AlwaysUpdate = update;
-                            this.sprites[this.iLastSprite].Platform = platform;
+                            Game1.sprites[this.iLastSprite].Texture = Global.iStyle;
+                            Game1.sprites[this.iLastSprite].Effect = eff;
+                            Game1.sprites[this.iLastSprite].Rotation = rotation;
+                            Game1.sprites[this.iLastSprite].Layer = layer + (float)ind / 1000000000;
+                            Game1.sprites[this.iLastSprite].Scale = scale;
+                            Game1.sprites[this.iLastSprite].FrameWidth = frameWidth;
+                            Game1.sprites[this.iLastSprite].FrameHeight = frameHeight;
+                            Game1.sprites[this.iLastSprite].FrameFirst = frameFirst;
+                            Game1.sprites[this.iLastSprite].FrameLast = frameLast;
+                            Game1.sprites[this.iLastSprite].DepthScroll = depth;
+                            Game1.sprites[this.iLastSprite].QuickScroll = quick;
+                            Game1.sprites[this.iLastSprite].FrameDelay = frameDelay;
+                            Game1.sprites[this.iLastSprite].Shade = shade;
+                            Game1.sprites[this.iLastSprite].Scrolling = scrolling;
+                            Game1.sprites[this.iLastSprite].AlwaysUpdate = update;
+                            Game1.sprites[this.iLastSprite].Platform = platform;
 
                             // Platform 0 means no parent. Any other value is used as an index into
                             // platforms, which holds the platforms in the order they appear in the
@@ -664,7 +664,7 @@ namespace ChesterClean
                             {
                                 try
                                 {
-                                    this.platforms[platform].Sprites.Add(this.sprites[this.iLastSprite]);
+                                    Game1.platforms[platform].Sprites.Add(Game1.sprites[this.iLastSprite]);
                                 }
                                 catch (ArgumentOutOfRangeException) { }
                             }
@@ -690,7 +690,7 @@ namespace ChesterClean
                         float time = float.Parse(enem.time, System.Globalization.CultureInfo.InvariantCulture);
                         string type = enem.type;
 
-                        this.AddEnemy(type, position, time, true);
+                        AddEnemy(type, position, time, true);
                     }
 
                     this.iLoadStageCompleted = 6;
@@ -716,7 +716,7 @@ namespace ChesterClean
                          int spawn = int.Parse(en.spawnLoc);
                          float time = float.Parse(en.delay, System.Globalization.CultureInfo.InvariantCulture);
 
-                         this.enemyTriggers.Add(new EnemyTrigger(rect, t, time, spawn));
+                         enemyTriggers.Add(new EnemyTrigger(rect, t, time, spawn));
                      }
 
                      this.iLoadStageCompleted = 7;
@@ -739,7 +739,7 @@ namespace ChesterClean
                          int type = int.Parse(coin.iType);
                          int pl = int.Parse(coin.iPlat);
 
-                         this.items.Add(new Item(position, this.t2Items, type, pl, coin.iText, false));
+                         items.Add(new Item(position, t2Items, type, pl, coin.iText, false));
                      }
 
                      // The per-style texture maps are needed only while the level is being built.
