@@ -9,14 +9,13 @@ namespace ChesterClean
     /// <summary>
     /// A coin, collectible or drop, picked up by touching it. Types: 0 coin, 1 frosting, 2 spork,
     /// 3 ship (the level's collectibles), 4 boss reward, 5 life refill, 6 ammo refill,
-    /// 7 checkpoint (named by its text). Type n is drawn from row n of the 64 by 64 item sheet.
+    /// 7 checkpoint (kept under the level's name). Type n is drawn from row n of the 64 by 64 item sheet.
     /// </summary>
     public class Item
     {
         protected Sprite spImage;
         protected bool bRemove = false;
         protected int iType;
-        protected string strText;
         protected bool bDrop;
         // Drops last ten seconds and blink through the last two.
         protected int iLife = 600;
@@ -33,7 +32,6 @@ namespace ChesterClean
         public Item(Vector2 v2Location, Texture2D t2Texture, int iType, int iPlat, string strText, bool bDrop)
         {
             this.iType = iType;
-            this.strText = strText;
             this.bDrop = bDrop;
 
             spImage = new Sprite(t2Texture, v2Location, 64, 64, 0, iType, 0.0026f);
@@ -118,7 +116,8 @@ namespace ChesterClean
                     if (!bTaken)
                     {
                         bTaken = true;
-                        Global.AddCheckpoint(strText, spImage.Location);
+                        // A level keeps one checkpoint, under its name; the save holds whole pixels.
+                        Global.AddCheckpoint(Global.strLevelName, new Vector2((int)spImage.Location.X, (int)spImage.Location.Y));
                         SoundMan.PlaySound(1, "sound_menuCheck", iScreenX);
                     }
                     return;

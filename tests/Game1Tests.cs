@@ -151,7 +151,7 @@ namespace ChesterClean.Tests
         public void TravelLoadsTheNextMapAfterTheFadeButNotInTrial()
         {
             OnQuietMap();
-            Game1.mapMain.SetSelection(4); // map1's travel item to map2
+            Game1.mapMain.SetSelection(6); // map1's travel item to map2
 
             Click(8);
             Assert.True(Game1.bIsTrialMode);

@@ -353,14 +353,17 @@ namespace ChesterClean.Tests
         }
 
         [Fact]
-        public void ACheckpointIsSetUnderItsNameOnceAndStays()
+        public void ACheckpointIsSetUnderTheLevelsNameOnceAndStays()
         {
+            string strLevel = Global.strLevelName;
+            Global.strLevelName = "ForestCave";
             Global.levelOffset = new Vector2(-1000, 0);
-            Item flag = new Item(new Vector2(1300, 300), null, 7, 0, "cave2", false);
+            Item flag = new Item(new Vector2(1300, 300), null, 7, 0, "Cave Midway", false);
             Character chester = Chester(new Vector2(280, 280));
 
             flag.Update(chester);
-            Assert.Equal(new Vector2(1300, 300), Global.dictCheckpoints["cave2"]);
+            Global.strLevelName = strLevel;
+            Assert.Equal(new Vector2(1300, 300), Global.dictCheckpoints["ForestCave"]);
             Assert.False(flag.Remove);
 
             Global.dictCheckpoints.Clear();
