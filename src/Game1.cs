@@ -722,6 +722,9 @@ namespace ChesterClean
                     case 9:
                         strAlert = "A secret reward is waiting in the shop!";
                         break;
+                    case 10:
+                        strAlert = "Enemy page unlocked: " + bst.getEntryName(1, iDrawAlertParam);
+                        break;
                     case 12:
                         strAlert = "Settings saved";
                         break;
