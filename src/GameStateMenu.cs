@@ -59,8 +59,7 @@ namespace ChesterClean
             lstOptions.Add(new MenuItemMenu(new StringBuilder("Select Difficulty"), new StringBuilder("Select gameplay difficulty level."), 6));
             lstOptions.Add(new MenuItemMenu(new StringBuilder("Audio Options"), new StringBuilder("Adjust various audio options."), 4));
             lstOptions.Add(new MenuItemMenu(new StringBuilder("Gameplay Options"), new StringBuilder("Adjust various gameplay options."), 3));
-            // This entry opens menu 1, the menu it sits in, so choosing it does not change screen.
-            lstOptions.Add(new MenuItemMenu(new StringBuilder("Display/KeyBindings"), new StringBuilder("To adjust these settings run ChesterSettings.exe found in the install folder."), 1));
+            lstOptions.Add(new MenuItemMenu(new StringBuilder("Display/KeyBindings"), new StringBuilder("Adjust display options."), 2));
 
             lstOptions.Add(new MenuItemQuit(new StringBuilder("Return"), new StringBuilder("Return to Main Menu"), 0.6f));
             lstMenus.Add(new Menu(new StringBuilder("Options"), lstOptions, new MenuItemQuit(null, null, 1f)));
@@ -80,6 +79,8 @@ namespace ChesterClean
             lstOptions.Add(new MenuItemToggle(new StringBuilder("Auto Wall-Jump"), new StringBuilder("Wall jump while holding button instead of pressing."), 20));
             lstOptions.Add(new MenuItemToggle(new StringBuilder("Sensitive Wall-Jump"), new StringBuilder("Wall jump even if pressing against the wall."), 21));
             lstOptions.Add(new MenuItemSlider(new StringBuilder("Switch Delay"), new StringBuilder("How long to pause game while switching characters/styles"), 22));
+            // Bind Keys returns here (its Return goes to menu 3).
+            lstOptions.Add(new MenuItemMenu(new StringBuilder("Bind Keys"), new StringBuilder("Choose the key for each action."), 5));
             lstOptions.Add(new MenuItemSave(new StringBuilder("Return"), new StringBuilder("Return to previous menu"), 1, false, 0.6f));
             lstMenus.Add(new Menu(new StringBuilder("Controls"), lstOptions, new MenuItemSave(null, null, 1, true)));
 

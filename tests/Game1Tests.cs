@@ -148,6 +148,26 @@ namespace ChesterClean.Tests
         }
 
         [Fact]
+        public void OptionsFromTheMapReachKeyBinding()
+        {
+            OnQuietMap();
+            Frame(Keys.O);
+            Assert.Equal(Game1.GameState.MenuNew, Game1.currentState);
+
+            // Options: Gameplay Options is the third entry, Bind Keys the fourth there.
+            foreach (Keys key in new Keys[] { Keys.Down, Keys.Down, Keys.D, Keys.Down, Keys.Down, Keys.Down, Keys.D, Keys.D })
+            {
+                Frame(key);
+                Frame();
+            }
+            Frame(Keys.I);
+            GameStateMenu.Initialize();
+            Global.Initialize();
+
+            Assert.Equal(Keys.I, input.GetKey("Up"));
+        }
+
+        [Fact]
         public void TravelLoadsTheNextMapAfterTheFadeButNotInTrial()
         {
             OnQuietMap();
