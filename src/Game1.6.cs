@@ -27,8 +27,7 @@ namespace ChesterClean
         /// screen. What the level data cannot carry is fixed per type here: the flyby direction,
         /// the fish's (left, toward a player coming from the left) and the firing and teleport
         /// schedules, in updates, before the spawn-rate scaling. fTime is the schedule offset;
-        /// bSave is true for level enemies. An unknown name adds nothing: no class exists for
-        /// "theBadGuyV3", which the second boss asks for when it dies.
+        /// bSave is true for level enemies. An unknown name adds nothing.
         /// </summary>
         public static void AddEnemy(string strType, Vector2 v2Location, float fTime, bool bSave)
         {
@@ -129,6 +128,9 @@ namespace ChesterClean
                     break;
                 case "theBadGuyV2":
                     enemy = new EnemyTheBadGuyV2(v2Location);
+                    break;
+                case "theBadGuyV3":
+                    enemy = new EnemyTheBadGuyV3(v2Location);
                     break;
                 default:
                     return;

@@ -105,10 +105,6 @@ namespace ChesterClean.Tests
             Assert.True(spawned[1] is EnemyFlyingFish && spawned[1].Image.Speed.X > 0);
             Assert.False(spawned[2].Save || spawned[2].Revive);
             Assert.True(Game1.enemies[6].Save && Game1.enemies[6].Revive);
-
-            // No class stands for the boss's next phase, so its death adds nothing.
-            Game1.AddEnemy("theBadGuyV3", Vector2.Zero, 0, false);
-            Assert.Equal(lstTypes.Length + 3, Game1.enemies.Count);
         }
 
         [Fact]
@@ -225,12 +221,26 @@ namespace ChesterClean.Tests
             Frame(boss);
             Assert.True(boss.Image.Disabled);
             Assert.True(Game1.items.Count > iItems); // the reward
-            Assert.Single(Game1.enemies);
 
+            // The next phase appears above it with a full bar, and is defeated for good.
+            Enemy next = Game1.enemies.Last();
+            Assert.IsType<EnemyTheBadGuyV3>(next);
+            Assert.Equal(boss.Image.Location.Y + boss.Image.Offset.Y - 128, next.Image.Location.Y);
+            Assert.Equal(72, next.Life);
+            Frame(next);
+            Assert.Contains(next, Game1.lstActiveEnemies);
+            next.Hit(72, chester, false, 1);
+            Assert.True(next.Image.Disabled);
+            Assert.Equal(2, Game1.enemies.Count);
+
+            // A level reset brings the boss back to its intro, and the next phase out of play.
             boss.Reset();
+            next.Reset();
+            Frame(next);
             Assert.False(boss.Image.Disabled);
             Assert.Equal(0, boss.Life);
             Assert.True(boss.Invincible);
+            Assert.True(next.Image.Disabled);
         }
     }
 }
