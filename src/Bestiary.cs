@@ -101,9 +101,9 @@ namespace ChesterClean
         /// <returns></returns>
         public bool UnlockEntry(int iBst, int iId)
         {
-            // Unlocks are ignored while on the map state and for ids already present, so a list
-            // never holds duplicates through this path. addToLstUnlocked skips both checks.
-            if (!lstUnlocked[iBst].Contains(iId) && Game1.currentState != Game1.GameState.Map)
+            // Ids already present are ignored, so a list never holds duplicates through this path.
+            // addToLstUnlocked skips that check.
+            if (!lstUnlocked[iBst].Contains(iId))
             {
                 SoundMan.PlaySound(SoundMan.Sound.Menu, "sound_bstUnlock");
 

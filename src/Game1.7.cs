@@ -123,8 +123,6 @@ namespace ChesterClean
         /// </summary>
         void FinishLevel()
         {
-            // Unlock runs while still in the Level state, since the bestiary refuses unlocks on the
-            // map.
             mapMain.Unlock();
             Global.RemoveCheckpoint(Global.strLevelName);
 

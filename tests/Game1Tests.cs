@@ -34,6 +34,8 @@ namespace ChesterClean.Tests
         private int[] iMapSelectedGame = (int[])Game1.mapMain.getLstSelected().Clone();
         private bool bSpaceExplainedGame = Global.bSpaceExplained, bStylesExplainedGame = Global.bStylesExplained;
         private int iCashGame = Global.iCash;
+        private Bestiary bstGame = Game1.bst;
+        private Shop shopGame = Game1.shop;
 
         public Game1Tests()
         {
@@ -51,6 +53,8 @@ namespace ChesterClean.Tests
             Game1.strPopup = "";
             Game1.bLoading = Game1.bDrawTransition = Game1.bQuit = false;
             Game1.lstMouseClicks.Clear();
+            Game1.bst = bstGame;
+            Game1.shop = shopGame;
             Global.lstViewedComics = lstViewedComicsGame;
             Global.lstFrosting = lstFrostingGame;
             Global.lstUnlockedLevels = lstUnlockedLevelsGame;
@@ -296,6 +300,38 @@ namespace ChesterClean.Tests
             Game1.strPopup = "";
             Frame();
             Assert.Equal("", Game1.strPopup);
+        }
+
+        /// <summary>
+        /// The shop as the map opens it, fresh: Left turns to the extras, where the Enemy page
+        /// (100 stamps) is second.
+        /// </summary>
+        [Fact]
+        public void TheShopSellsWhatTheStampsPayForAndRefusesTheRest()
+        {
+            Game1.shop = new Shop(game.Content);
+            Game1.bst = new Bestiary(game.Content);
+            Global.iCash = 0;
+            OnQuietMap();
+            Frame(Keys.S);
+            Frame();
+            Frame(Keys.Left);
+            Frame(Keys.Up);
+
+            Global.iCash = 99;
+            Frame(Keys.D);
+            Assert.Equal(99, Global.iCash);
+            Assert.Empty(Game1.bst.getLstUnlocked()[1]);
+
+            Global.iCash = 100;
+            Frame(Keys.D);
+            Assert.Equal(0, Global.iCash);
+            int iPage = Assert.Single(Game1.bst.getLstUnlocked()[1]);
+
+            Frame(Keys.D); // the message
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.Contains("<bstEnemies>|" + iPage + "</bstEnemies>", File.ReadAllText(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options)));
         }
 
         #endregion
