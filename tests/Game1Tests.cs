@@ -2,19 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 
 using EasyStorage;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace ChesterClean.Tests
 {
     /// <summary>
-    /// Game1's screens, pop-ups and saved progress, driven through UpdateFrame. Keys are fed
-    /// through a fresh ContInput's KeyState; nothing polls the devices, so every frame given a key
-    /// sees a fresh press. Saves go to a folder of the test's own, and the shared state the tests
+    /// Game1's screens, pop-ups, menus and saved progress, driven through UpdateFrame. Keys are
+    /// fed through a fresh ContInput's KeyState; nothing polls the devices, so every frame given a
+    /// key sees a fresh press. Saves go to a folder of the test's own, and the shared state the tests
     /// change is put back afterwards.
     /// </summary>
     public class Game1Tests : IDisposable
@@ -36,6 +38,10 @@ namespace ChesterClean.Tests
         private int iCashGame = Global.iCash;
         private Bestiary bstGame = Game1.bst;
         private Shop shopGame = Game1.shop;
+        private int iDifficultyGame = Global.iDifficulty, iDisplayCreditsGame = Game1.iDisplayCredits;
+        private bool bSoundTestGame = Global.bSoundTestUnlocked;
+        private string strActiveMenuGame = Game1.strActiveMenu;
+        private Dictionary<string, int> iMenuSelectionsGame = Game1.menus.ToDictionary(menu => menu.Key, menu => menu.Value.Selection);
 
         public Game1Tests()
         {
@@ -55,6 +61,16 @@ namespace ChesterClean.Tests
             Game1.lstMouseClicks.Clear();
             Game1.bst = bstGame;
             Game1.shop = shopGame;
+            if (Global.iDifficulty != iDifficultyGame)
+            {
+                Global.iDifficulty = -1;
+                Global.SetDifficulty(iDifficultyGame);
+            }
+            Game1.iDisplayCredits = iDisplayCreditsGame;
+            Global.bSoundTestUnlocked = bSoundTestGame;
+            Game1.strActiveMenu = strActiveMenuGame;
+            foreach (KeyValuePair<string, int> kvSelection in iMenuSelectionsGame)
+                Game1.menus[kvSelection.Key].Selection = kvSelection.Value;
             Global.lstViewedComics = lstViewedComicsGame;
             Global.lstFrosting = lstFrostingGame;
             Global.lstUnlockedLevels = lstUnlockedLevelsGame;
@@ -200,6 +216,21 @@ namespace ChesterClean.Tests
             Game1.mapMain.Load("map1", game.Content);
         }
 
+        [Fact]
+        public void ALockedLevelOnTheMapCannotBeSelectedSoItIsNotStarted()
+        {
+            Global.lstUnlockedLevels = new List<int>();
+            Game1.mapMain.SetSelection(0);
+            OnQuietMap();
+
+            Frame(Keys.Right); // ForestCave, level 2, is locked
+            Assert.Equal(0, Game1.mapMain.Selection.Index);
+
+            Frame(Keys.D);
+            Assert.Equal(Game1.GameState.Loading, Game1.currentState);
+            Assert.Equal("CandyHills", Global.strLevelName);
+        }
+
         #endregion
 
         #region Pop-ups
@@ -332,6 +363,125 @@ namespace ChesterClean.Tests
             Frame(Keys.W);
             Assert.Equal("", Game1.strPopup);
             Assert.Contains("<bstEnemies>|" + iPage + "</bstEnemies>", File.ReadAllText(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options)));
+        }
+
+        [Fact]
+        public void TheBestiaryTurnsCategoriesAndPagesByKeysAndSavesOnClose()
+        {
+            Game1.bst = new Bestiary(game.Content);
+            Game1.bst.UnlockEntry(1, 5);
+            int[] iPages = (int[])typeof(Bestiary).GetField("iActiveEntry", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game1.bst);
+            OnQuietMap();
+            Frame(Keys.B);
+            Frame();
+            Assert.True(Game1.bst.isLoaded());
+
+            Frame(Keys.Right);
+            Assert.Equal(1, Game1.bst.ActiveBst);
+            Frame(Keys.Up);
+            Assert.Equal(1, iPages[1]);
+            Frame(Keys.Down);
+            Frame(Keys.Down);
+            Assert.Equal(Game1.bst.getTotalEntries(1) - 1, iPages[1]);
+            Frame(Keys.Left);
+            Frame(Keys.Left);
+            Assert.Equal(2, Game1.bst.ActiveBst);
+            Assert.Equal(new List<int> { 5 }, Game1.bst.getLstUnlocked()[1]);
+
+            Frame(Keys.W);
+            Assert.Equal("", Game1.strPopup);
+            Assert.False(Game1.bst.isLoaded());
+            Assert.Contains("<bstEnemies>|5</bstEnemies>", File.ReadAllText(Path.Combine(strSaveRoot, Global.containerName, Global.fileName_options)));
+        }
+
+        [Fact]
+        public void TheCreditsOpenOnTheirFirstPageAndFlip()
+        {
+            OnQuietMap();
+            Game1.iDisplayCredits = 2; // as a comic leaves it
+            Frame(Keys.C);
+            Frame();
+            Assert.Equal(0, Game1.iDisplayCredits);
+
+            game.RunOneFrame(); // the draw's setup pass
+            Frame(Keys.Right);
+            Assert.Equal(1, Game1.iDisplayCredits);
+            Frame(Keys.Left);
+            Assert.Equal(0, Game1.iDisplayCredits);
+            Frame(Keys.C);
+            Assert.Equal("", Game1.strPopup);
+        }
+
+        #endregion
+
+        #region Menus
+
+        /// <summary>
+        /// The pause menu as a level opens it, every MenuOld screen on its first entry.
+        /// </summary>
+        private void InPauseMenu()
+        {
+            foreach (MenuOld menu in Game1.menus.Values)
+                menu.Selection = 0;
+            Game1.currentState = Game1.GameState.Menu;
+            Game1.strActiveMenu = "Pause";
+        }
+
+        [Fact]
+        public void ADifficultyChosenOnTheMapOrInThePauseMenuSetsItsModifiers()
+        {
+            Global.iDifficulty = -1;
+            Global.SetDifficulty(1);
+            OnQuietMap();
+            Menu.ActiveItem = 0;
+            Frame(Keys.O);
+            Frame(Keys.D); // Select Difficulty opens on the current one, Medium
+            Frame(Keys.Down);
+            Frame(Keys.D);
+            Assert.Equal(2, Global.iDifficulty);
+            Assert.Equal(2.0f, Global.fDamageMod);
+            Assert.Equal(1.4f, Global.fEnemySpeed);
+            Assert.True(Global.bWeakBullets);
+
+            // Pause, Options, Difficulty, then Up to the last, D.
+            InPauseMenu();
+            foreach (Keys key in new Keys[] { Keys.Down, Keys.Down, Keys.D, Keys.D, Keys.Up, Keys.D })
+                Frame(key);
+            Assert.Equal(3, Global.iDifficulty);
+            Assert.Equal(2.5f, Global.fDamageMod);
+            Assert.Equal(0, Global.iReviveSetting);
+            Assert.Equal("Options", Game1.strActiveMenu);
+        }
+
+        /// <summary>
+        /// Every placeholder sound is the same blank sample, so the sound test's first sound is
+        /// given a pitch of its own here and the instances MonoGame plays are looked at.
+        /// </summary>
+        [Fact]
+        public void TheSoundTestPlaysOnlyOnceBought()
+        {
+            Dictionary<string, SoundFX[]> dictSounds = (Dictionary<string, SoundFX[]>)typeof(SoundMan).GetField("soundsVariant", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            List<SoundEffectInstance> lstPlaying = (List<SoundEffectInstance>)typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool").GetField("_playingInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            SoundFX[] sfxGame = dictSounds[SoundMan.SoundName(0)];
+            dictSounds[SoundMan.SoundName(0)] = new SoundFX[] { new SoundFX(game.Content.Load<SoundEffect>("Sound\\xact\\blank1"), 0.5f, 1f, false) };
+            try
+            {
+                Global.bSoundTestUnlocked = false;
+                InPauseMenu();
+                foreach (Keys key in new Keys[] { Keys.Down, Keys.Down, Keys.D, Keys.Down, Keys.D })
+                    Frame(key);
+                Assert.Equal("Sound", Game1.strActiveMenu);
+
+                Frame(Keys.D); // PlaySound
+                Assert.DoesNotContain(lstPlaying, sei => sei.Pitch == 0.5f);
+                Global.bSoundTestUnlocked = true;
+                Frame(Keys.D);
+                Assert.Contains(lstPlaying, sei => sei.Pitch == 0.5f);
+            }
+            finally
+            {
+                dictSounds[SoundMan.SoundName(0)] = sfxGame;
+            }
         }
 
         #endregion
