@@ -732,14 +732,14 @@ namespace ChesterClean
         private void DrawWorldInfo(SpriteBatch spriteBatch)
         {
             int iLocked = 0;
-            // This throws when the selected item's Index is 7 or more. The catch below then skips
-            // the whole summary for that item.
-            int iTotal = lstPlanetLevels[miSelection.Index].Count();
             int iFrosting = 0;
             int iSpork = 0;
             int iShip = 0;
             try
             {
+                // This throws when the selected item's Index is 7 or more. The catch below then
+                // skips the whole summary for that item.
+                int iTotal = lstPlanetLevels[miSelection.Index].Count();
                 foreach (int level in lstPlanetLevels[miSelection.Index])
                 {
                     // Only the list for the current difficulty counts, so iLocked is the number of

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
+using EasyStorage;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -31,6 +34,10 @@ namespace ChesterClean.Tests
         private int[] iMapSelectedGame = (int[])Game1.mapMain.getLstSelected().Clone();
         private int iDifficultyGame = Global.iDifficulty, iSwitchDelayGame = Global.iSwitchDelay;
         private int[] iBufferGame = { Global.iBufferLeft, Global.iBufferRight, Global.iBufferTop, Global.iBufferBottom };
+        private int iStyleGame = Global.iStyle, iStyleOverrideGame = Global.iStyleOverride;
+        private float fStyleFallSpeedGame = Global.fStyleFallSpeed;
+        private IAsyncSaveDevice saveDeviceGame = Global.SaveDevice;
+        private string strSaveRoot = Path.Combine(Path.GetTempPath(), "chester-ship-" + Guid.NewGuid().ToString("N"));
 
         public CharacterTests()
         {
@@ -64,6 +71,13 @@ namespace ChesterClean.Tests
             Global.iKnockedCharacters.Clear();
             Global.dictCheckpoints.Clear();
             Game1.mapMain.setLstSelected(iMapSelectedGame);
+            Game1.mapMain.SetSelection(iMapSelectedGame[Game1.mapMain.MapNumber]);
+            Global.iStyle = iStyleGame;
+            Global.iStyleOverride = iStyleOverrideGame;
+            Global.fStyleFallSpeed = fStyleFallSpeedGame;
+            Global.SaveDevice = saveDeviceGame;
+            if (Directory.Exists(strSaveRoot))
+                Directory.Delete(strSaveRoot, true);
             Global.bAutoWalljump = Global.bSensitiveWalljump = false;
             Global.iBufferLeft = iBufferGame[0];
             Global.iBufferRight = iBufferGame[1];
@@ -514,6 +528,70 @@ namespace ChesterClean.Tests
             }
             Assert.True(fFurthest > 200);
             Assert.False(boomerang.Image.Active);
+        }
+
+        [Fact]
+        public void TheBoughtShipFliesFromTheSpaceShipGroundToItsGoalBackToTheMapAndSaves()
+        {
+            Game1.contInput = input;
+            Global.SaveDevice = new SharedSaveDevice(strSaveRoot);
+            Game1.lstCharacters[10].Locked = false; // the Mystery Ship, bought
+            Global.iCharacter = 0;
+            Game1.mapMain.SetSelection(4);
+            Game1.StartLevel(Game1.mapMain.Selection.Title);
+            for (int i = 0; i < 20 && Game1.currentState != Game1.GameState.Level; i++)
+                game.UpdateFrame(gameTime);
+            Assert.Equal("SpaceShip", Global.strLevelName);
+            Game1.enemies.Clear();
+            Game1.enemyTriggers.Clear();
+
+            LevelFrames(90);
+            Assert.Equal(689, Box(Game1.charActive).Bottom - (int)Global.levelOffset.Y); // stands on the ground
+
+            LevelFrames(1, Keys.Space);
+            Assert.IsType<CharacterShip>(Game1.charActive);
+            LevelFrames(40);                       // the switch pause
+            LevelFrames(40, Keys.Up);              // up between the hanging and the standing pillar
+            for (int i = 0; i < 600 && Game1.currentState == Game1.GameState.Level; i++)
+                LevelFrames(1, Keys.Right);
+
+            Assert.Equal(Game1.GameState.Map, Game1.currentState);
+            Assert.True(Global.SaveDevice.FileExists(Global.containerName, Global.fileName_options));
+        }
+
+        [Fact]
+        public void InTrialTheMinusTwoItemOnMapOneIsLocked()
+        {
+            Assert.True(Game1.bIsTrialMode);
+            MapItem miFull = Game1.mapMain.Items.Single(mi => mi.LevelNumber == -2);
+            Assert.True(miFull.Locked);            // though map1.xml says false
+
+            Game1.mapMain.SetSelection(4);
+            Game1.mapMain.MoveTo(miFull.Index);
+            Assert.Equal(4, Game1.mapMain.Selection.Index);
+        }
+
+        [Fact]
+        public void OutsideTrialTheMinusTwoItemOpensAndMapOneDrawsWithoutItsWorldSummary()
+        {
+            Game1.bIsTrialMode = false;
+            try
+            {
+                Game1.mapMain.Load("map1", game.Content);
+                Game1.mapMain.SetSelection(4);
+                Game1.mapMain.MoveTo(7);
+                Assert.Equal(7, Game1.mapMain.Selection.Index);
+
+                SpriteBatch spriteBatch = new SpriteBatch(TestGame.GraphicsDevice);
+                spriteBatch.Begin();
+                Game1.mapMain.Draw(spriteBatch); // lstPlanetLevels has no world 7
+                spriteBatch.End();
+            }
+            finally
+            {
+                Game1.bIsTrialMode = true;
+                Game1.mapMain.Load("map1", game.Content);
+            }
         }
     }
 }
