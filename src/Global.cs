@@ -1197,6 +1197,8 @@ namespace ChesterClean
       dictSettings[5].Set(new StringBuilder(SoundMan.fSoundVolume.ToString()));
       dictSettings[20].Set(new StringBuilder(bAutoWalljump.ToString()));
       dictSettings[21].Set(new StringBuilder(bSensitiveWalljump.ToString()));
+      dictSettings[0].Set(new StringBuilder(bFullscreen.ToString()));
+      dictSettings[1].Set(new StringBuilder(bStretch.ToString()));
     }
 
     public static void LoadSettings()
@@ -1227,6 +1229,24 @@ namespace ChesterClean
       SoundMan.fSoundVolume = int.Parse(dictSettings[5].GetValue().ToString());
       bAutoWalljump = bool.Parse(dictSettings[20].GetValue().ToString());
       bSensitiveWalljump = bool.Parse(dictSettings[21].GetValue().ToString());
+      bFullscreen = bool.Parse(dictSettings[0].GetValue().ToString());
+      bStretch = bool.Parse(dictSettings[1].GetValue().ToString());
+    }
+
+    /// <summary>
+    /// Writes every setting to Content/Settings.xml as the Set entries LoadSettings reads.
+    /// </summary>
+    public static void WriteSettings()
+    {
+      XDocument document = new XDocument(new XElement("Settings"));
+
+      for (int i = 0; i < dictSettings.Count; i++)
+      {
+        document.Root.Add(new XElement("Set", new XElement("k", dictSettings[i].Name.ToString()),
+                                              new XElement("v", dictSettings[i].SaveString())));
+      }
+
+      document.Save("Content/Settings.xml");
     }
   }
 }

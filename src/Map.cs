@@ -426,6 +426,7 @@ namespace ChesterClean
                     SoundMan.PlaySound(1, "sound_pauseOn");
                     Game1.currentState = Game1.GameState.MenuNew;
                     Game1.strActiveMenu = "Options";
+                    Global.UpdateSettings();
                 }
 
                 if (contInput.Press("Select", false))

@@ -43,6 +43,9 @@ namespace ChesterClean
         }
 
       Global.SaveSettings(contInput);
+      Global.WriteSettings();
+      if (bGraphics)
+        GraphicsMan.UpdateGraphics();
       SoundMan.UpdateSoundLevels();
       base.Activate(contInput);
     }

@@ -9,6 +9,7 @@ using Microsoft.Xna.Framework.Media;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 
 namespace ChesterClean
 {
@@ -253,6 +254,16 @@ namespace ChesterClean
                 // levelOffset is reset so the menu draws without the level's scroll offset.
                 if (strMenuToOpen.Equals("Display"))
                 {
+                    // The screen opens on the saved resolution and full screen flag.
+                    KeyValuePair<int, int> resolution = (KeyValuePair<int, int>)Global.dictSettings[3].GetValue();
+                    iDrawResX = resolution.Key;
+                    iDrawResY = resolution.Value;
+                    for (int i = 0; i < lstResX.Count(); i++)
+                    {
+                        if (lstResX[i] == iDrawResX && lstResY[i] == iDrawResY)
+                            iResSelected = i;
+                    }
+                    Game1.menus["Display"].Options[1].Image.CurrentRow = Global.bFullscreen ? 8 : 9;
                     Game1.currentState = Game1.GameState.Menu;
                     Game1.strActiveMenu = "Display";
                     Global.levelOffset = Vector2.Zero;
@@ -558,32 +569,24 @@ namespace ChesterClean
             // Shows on-screen alert type 12. The counter starts at 255.
             Game1.iDrawAlertType = 12;
             Game1.iDrawAlertCounter = 255;
-            //save fullscreen.
-            XDocument saveData = new XDocument(new XComment("Settings"), new XElement("Settings"));
+            //save fullscreen. Every setting is written, so the Controls and Sound Test values go too.
+            Global.UpdateSettings();
 
-            // w/h
-            XElement elemData = new XElement("Width", iDrawResX.ToString());
-            saveData.Root.Add(elemData);
-            elemData = new XElement("Height", iDrawResY.ToString());
-            saveData.Root.Add(elemData);
-            elemData = new XElement("Full", Global.bFullscreen.ToString());
-            saveData.Root.Add(elemData);
-            elemData = new XElement("Stretch", Global.bStretch.ToString());
-            saveData.Root.Add(elemData);
+            // w/h. A size the Res setting does not list keeps the saved one.
+            ((SettingList<KeyValuePair<int, int>>)Global.dictSettings[3]).SetValue(new KeyValuePair<int, int>(iDrawResX, iDrawResY));
 
             string[] strKeys = { "A", "B", "X", "Y", "Start", "Back", "LT", "RT", "LS", "RS",
                                 "Up","Down","Left","Right"};
             foreach (string s in strKeys)
             {
                 // Each binding is stored as a Keys enum name, so GetKey must return a valid Keys
-                // value for the file to reload. Element names match the ContInput key names.
-                elemData = new XElement(s, ((Keys)contInput.GetKey(s)).ToString());
-                saveData.Root.Add(elemData);
+                // value for the file to reload. Setting names match the ContInput key names.
+                Global.dictSettings[Global.SettingIndex(new StringBuilder(s))].Set(new StringBuilder(((Keys)contInput.GetKey(s)).ToString()));
             }
 
-            // This overwrites Content\Settings.xml relative to the working directory. Only display
-            // flags, resolution and key bindings are stored; volume and wall-jump options are not.
-            saveData.Save("Content/" + "Settings" + ".xml");
+            // This overwrites Content\Settings.xml relative to the working directory, with every
+            // setting, as the map's options menus save it.
+            Global.WriteSettings();
         }
 
         internal void Clear()

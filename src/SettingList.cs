@@ -58,5 +58,15 @@ namespace ChesterClean
             iIndex = int.Parse(set.ToString());
         }
 
+        /// <summary>
+        /// Selects the entry equal to the given value. A value not in the list keeps the index.
+        /// </summary>
+        public void SetValue(E value)
+        {
+            int iFound = lstItems.IndexOf(value);
+            if (iFound != -1)
+                iIndex = iFound;
+        }
+
     }
 }

@@ -314,6 +314,7 @@ namespace ChesterClean
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOn");
                         Game1.currentState = Game1.GameState.MenuNew;
                         Game1.strActiveMenu = "Options";
+                        Global.UpdateSettings();
                         break;
                     case 1: //Shop
                         Game1.strPopup = "shop";

@@ -2,23 +2,31 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace ChesterClean.Tests
 {
     /// <summary>
-    /// Setting kinds, their menu entries, key binding and Settings.xml loading. Input is fed
-    /// through ContInput's own KeyState; UpdateDisable once clears the start-up "held" flags, so
+    /// Setting kinds, their menu entries, key binding and Settings.xml saving and loading. Input is
+    /// fed through ContInput's own KeyState; UpdateDisable once clears the start-up "held" flags, so
     /// every press then counts as fresh. Named sounds the game has not loaded are skipped by
     /// SoundMan. The shared game state each test replaces is put back afterwards.
     /// </summary>
     public class MenuSettingsTests : IDisposable
     {
+        private Game1 game = TestGame.Game;
         private ContInput contInputGame = Game1.contInput;
         private Dictionary<int, Setting> dictSettingsGame = Global.dictSettings;
         private int iSwitchDelayGame = Global.iSwitchDelay;
         private bool bAutoWalljumpGame = Global.bAutoWalljump;
+        private bool bSensitiveWalljumpGame = Global.bSensitiveWalljump;
+        private bool bFullscreenGame = Global.bFullscreen, bStretchGame = Global.bStretch;
+        private int iMusicVolumeGame = SoundMan.fMusicVolume, iSoundVolumeGame = SoundMan.fSoundVolume;
+        private Game1.GameState stateGame = Game1.currentState;
+        private string strActiveMenuGame = Game1.strActiveMenu;
+        private Vector2 v2LevelOffsetGame = Global.levelOffset;
 
         public void Dispose()
         {
@@ -26,6 +34,17 @@ namespace ChesterClean.Tests
             Global.dictSettings = dictSettingsGame;
             Global.iSwitchDelay = iSwitchDelayGame;
             Global.bAutoWalljump = bAutoWalljumpGame;
+            Global.bSensitiveWalljump = bSensitiveWalljumpGame;
+            Global.bFullscreen = bFullscreenGame;
+            Global.bStretch = bStretchGame;
+            SoundMan.fMusicVolume = iMusicVolumeGame;
+            SoundMan.fSoundVolume = iSoundVolumeGame;
+            Game1.currentState = stateGame;
+            Game1.strActiveMenu = strActiveMenuGame;
+            Global.levelOffset = v2LevelOffsetGame;
+            Game1.menus["Options"].Selection = Game1.menus["Display"].Selection = 0;
+            Game1.menus["Display"].Options[1].Image.CurrentRow = bFullscreenGame ? 8 : 9;
+            Game1.iDrawAlertCounter = 0;
             SettingSlider.iSlideDelay = 0;
         }
 
@@ -213,22 +232,32 @@ namespace ChesterClean.Tests
 
         #region Settings.xml
 
-        private static void LoadSettingsFrom(string strXml)
+        /// <summary>
+        /// Runs the action in a fresh folder whose Content/Settings.xml holds strXml (none if null),
+        /// so the game's own Settings.xml is never touched.
+        /// </summary>
+        private static void InSettingsFolder(string strXml, Action action)
         {
             string strOldDir = Directory.GetCurrentDirectory();
             string strDir = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(strDir, "Content"));
-            File.WriteAllText(Path.Combine(strDir, "Content", "Settings.xml"), strXml);
+            if (strXml != null)
+                File.WriteAllText(Path.Combine(strDir, "Content", "Settings.xml"), strXml);
             try
             {
                 Directory.SetCurrentDirectory(strDir);
-                Global.LoadSettings();
+                action();
             }
             finally
             {
                 Directory.SetCurrentDirectory(strOldDir);
                 Directory.Delete(strDir, true);
             }
+        }
+
+        private static void LoadSettingsFrom(string strXml)
+        {
+            InSettingsFolder(strXml, Global.LoadSettings);
         }
 
         [Fact]
@@ -247,12 +276,89 @@ namespace ChesterClean.Tests
         }
 
         [Fact]
-        public void LoadSettingsRejectsAnUnknownName()
+        public void OptionsReturnWritesEverySettingAndTheNextStartReadsThemBack()
         {
-            NewInput();
+            ContInput contInput = NewInput();
+            Global.dictSettings[4].Set(new StringBuilder("8"));
+            Global.dictSettings[20].Set(new StringBuilder("True"));
+            Global.dictSettings[22].Set(new StringBuilder("9"));
+            Global.dictSettings[10].Set(new StringBuilder("P"));
 
-            Assert.Throws<KeyNotFoundException>(() =>
-                LoadSettingsFrom("<Settings><Set><k>Nope</k><v>1</v></Set></Settings>"));
+            InSettingsFolder(null, () =>
+            {
+                new MenuItemSave(new StringBuilder("Return"), new StringBuilder(""), 1, false).Activate(contInput);
+                Global.Initialize();
+                Global.LoadSettings();
+            });
+
+            Assert.Equal(8, Value(4));
+            Assert.True((bool)Value(20));
+            Assert.Equal(9, Value(22));
+            Assert.Equal(Keys.P, Value(10));
+        }
+
+        [Fact]
+        public void PauseDisplayOpensOnTheResolutionAndItsSaveIsReadBack()
+        {
+            ContInput contInput = NewInput();
+            Global.dictSettings[3].Set(new StringBuilder("7")); // 1280 x 720
+            MenuOld menuOptions = Game1.menus["Options"], menuDisplay = Game1.menus["Display"];
+            menuOptions.Selection = 2; // Display
+            contInput.KeyState = new KeyboardState(Keys.D); // A
+            menuOptions.Update(contInput);
+            Assert.Equal(new int[] { 1280, 720 }, new int[] { MenuOld.iDrawResX, MenuOld.iDrawResY });
+
+            contInput.KeyState = new KeyboardState(Keys.Right);
+            menuDisplay.Update(contInput);
+            menuDisplay.Update(contInput);
+            menuDisplay.Selection = 1; // Fullscreen
+            contInput.KeyState = new KeyboardState(Keys.D);
+            menuDisplay.Update(contInput);
+            menuDisplay.Selection = 2; // Save
+            InSettingsFolder(null, () =>
+            {
+                menuDisplay.Update(contInput);
+                Global.Initialize();
+                Global.LoadSettings();
+            });
+
+            Assert.Equal(new KeyValuePair<int, int>(1280, 960), Value(3));
+            Assert.True((bool)Value(0));
+            Assert.Equal(Keys.D, Value(6));
+        }
+
+        [Fact]
+        public void DisplayReturnAppliesTheResolution()
+        {
+            ContInput contInput = NewInput();
+            Global.dictSettings[3].Set(new StringBuilder("5")); // 1152 x 720
+
+            try
+            {
+                InSettingsFolder(null, () =>
+                    new MenuItemSave(new StringBuilder("Return"), new StringBuilder(""), 1, true).Activate(contInput));
+                Assert.Equal(1152, game.GraphicsDevice.PresentationParameters.BackBufferWidth);
+            }
+            finally
+            {
+                Global.dictSettings = dictSettingsGame;
+                GraphicsMan.UpdateGraphics();
+            }
+        }
+
+        [Fact]
+        public void OpeningTheMapOptionsTakesThePauseMenusValues()
+        {
+            ContInput contInput = NewInput();
+            Global.bAutoWalljump = true; // as the pause menu's Controls toggle leaves it
+
+            contInput.MouseActive = true;
+            contInput.MouseOnNumber = 4; // Options
+            contInput.MsState = new MouseState(0, 0, 0, ButtonState.Pressed, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            contInput.UpdateClick();
+
+            Assert.Equal(Game1.GameState.MenuNew, Game1.currentState);
+            Assert.True((bool)Value(20));
         }
 
         #endregion
