@@ -63,7 +63,7 @@ namespace ChesterClean
                 case 10:
                 case 11:
                     iLevel = iType == 3 ? 0 : iType - 9;
-                    iFirst = 6; iCollide = 30; fSpeed = 12 + iLevel; BulletPower = 2 + iLevel; BulletLife = 2 + iLevel;
+                    iFirst = 6; fSpeed = 12 + iLevel; BulletPower = 2 + iLevel; BulletLife = 2 + iLevel;
                     break;
                 case 5: //aimed shots, levels 1 to 5
                 case 6:

@@ -169,13 +169,15 @@ namespace ChesterClean
 
         /// <summary>
         /// Collision box in screen space, CollideWidth by CollideHeight: centred in the drawn frame
-        /// with CenterCol, otherwise at the frame's top-left (Location + Offset).
+        /// with CenterCol, otherwise centred across the frame's bottom edge, where the feet are.
         /// </summary>
         public Rectangle BoundBox()
         {
             Vector2 v2TopLeft = ScreenLocation() + Offset;
             if (bCenterCol)
                 v2TopLeft += (Corner(false) - Offset - new Vector2(iCollideWidth, iCollideHeight)) / 2;
+            else
+                v2TopLeft += (Corner(false) - Offset - new Vector2(iCollideWidth, iCollideHeight)) * new Vector2(0.5f, 1);
 
             return new Rectangle((int)v2TopLeft.X, (int)v2TopLeft.Y, iCollideWidth, iCollideHeight);
         }

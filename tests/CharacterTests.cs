@@ -98,7 +98,7 @@ namespace ChesterClean.Tests
         private static Character Chester(int iX, int iY)
         {
             Character chester = new Character(null, 0);
-            chester.Image.Location = new Vector2(iX, iY + 15);
+            chester.Image.Location = new Vector2(iX - 32, iY - 25);
             return chester;
         }
 
@@ -205,7 +205,7 @@ namespace ChesterClean.Tests
             Frames(chester, 30, Keys.Right);
             Assert.Equal(300, Box(chester).Right);  // stopped at the wall
 
-            chester.Image.Location = new Vector2(130, 435 + 15);
+            chester.Image.Location = new Vector2(130 - 32, 435 - 25);
             Frames(chester, 1, Keys.D);
             int iHighest = Box(chester).Bottom;
             for (int i = 0; i < 80; i++)
@@ -260,14 +260,14 @@ namespace ChesterClean.Tests
             Character chester = Chester(800, 435); // right of the right margin, below the bottom one
 
             Frames(chester, 1);
-            Assert.Equal(new Vector2(-17, -18), Global.levelOffset); // eased: 260 / 15, 90 / 5
-            Assert.Equal(new Point(800, 500), new Point(Box(chester).X, Box(chester).Bottom) - new Point(-17, -18));
+            Assert.Equal(new Vector2(-15, -10), Global.levelOffset); // eased: 228 / 15, 50 / 5
+            Assert.Equal(new Point(800, 500), new Point(Box(chester).X, Box(chester).Bottom) - new Point(-15, -10));
 
             Global.levelOffset = Vector2.Zero;
             Plat(0, 0, 3000, 1000, 8);
             chester = Chester(800, 435);
             Frames(chester, 1);
-            Assert.Equal(new Vector2(0, -18), Global.levelOffset);
+            Assert.Equal(new Vector2(0, -10), Global.levelOffset);
         }
 
         [Fact]
@@ -319,7 +319,7 @@ namespace ChesterClean.Tests
             Global.iDifficulty = -1;
             Global.SetDifficulty(1);
             Plat(0, 500, 2000, 50, 1);
-            chester.Image.Location = new Vector2(200, 435 + 15);
+            chester.Image.Location = new Vector2(200 - 32, 435 - 25);
 
             chester.Hit(2, 2);                   // water, beaten by grass: half
             Assert.Equal(19, chester.Life);
@@ -348,7 +348,7 @@ namespace ChesterClean.Tests
             Assert.Contains(0, Global.iKnockedCharacters);
             Frames(chester, 60);
             Assert.Same(Game1.lstCharacters[5], Game1.charActive);
-            Assert.Equal(new Vector2(200, 450), Game1.charActive.Image.Location);
+            Assert.Equal(new Vector2(200 - 32, 435 - 25), Game1.charActive.Image.Location);
 
             // The last one standing knocked out: all get up at the last checkpoint, safe for a while.
             Game1.iSwitchPause = 0;

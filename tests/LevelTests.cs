@@ -31,6 +31,9 @@ namespace ChesterClean.Tests
         private int[] iMapSelectedGame = (int[])Game1.mapMain.getLstSelected().Clone();
         private int iDifficultyGame = Global.iDifficulty;
         private bool bRaveGame = Global.bRaveUnlocked, bCollisionGame = Global.bCollisionUnlocked, bDeityGame = Global.bDeityUnlocked;
+        private bool bBlockLockedGame = Game1.lstCharacters[4].Locked;
+        private Character charActiveGame = Game1.charActive;
+        private int iCharacterGame = Global.iCharacter, iLastCharGame = Global.iLastChar;
 
         public LevelTests()
         {
@@ -66,6 +69,15 @@ namespace ChesterClean.Tests
             Global.bPause = false;
             Global.dictCheckpoints.Clear();
             Global.levelOffset = Vector2.Zero;
+            Global.iKnockedCharacters.Clear();
+            Game1.charActive.Reset();
+            Game1.charActive = charActiveGame;
+            Game1.charActive.Reset();
+            Game1.lstCharacters[4].Locked = bBlockLockedGame;
+            Global.iCharacter = iCharacterGame;
+            Global.iLastChar = iLastCharGame;
+            Game1.iSwitchPause = 0;
+            Game1.bulletsUser.Clear();
         }
 
         /// <summary>
@@ -193,6 +205,32 @@ namespace ChesterClean.Tests
             Assert.Equal(new Vector2(-1200, -550), Global.levelOffset);
             Assert.Equal(platMoving.LocSave, platMoving.Location);
         }
+
+        #region Ground, pits and checkpoints
+
+        [Fact]
+        public void AShotFiredOnTheGroundFliesOn()
+        {
+            Game1.lstCharacters[4].Locked = false; // Block, whose shot is the LCD laser
+            Start();
+            for (int iShooter = 0; iShooter < 2; iShooter++)
+            {
+                for (int i = 0; i < 60; i++)
+                    Frame(); // lands on the floor, or waits out the switch
+                Assert.Equal(iShooter * 4, Global.iCharacter);
+                Frame(Keys.S);
+                Bullet shot = Game1.bulletsUser.Last();
+                Vector2 v2Fired = shot.Image.Location;
+
+                for (int i = 0; i < 30; i++)
+                    Frame();
+                Assert.True(shot.Image.Active);
+                Assert.Equal(360, shot.Image.Location.X - v2Fired.X);
+                Frame(Keys.Space); // RT: the next one takes over
+            }
+        }
+
+        #endregion
 
         [Fact]
         public void BackTurnsToTheNextBoughtSecretModeOnly()

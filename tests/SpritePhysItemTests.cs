@@ -102,8 +102,8 @@ namespace ChesterClean.Tests
         [Fact]
         public void OffsetAndBoundBoxFollowOriginScaleRotationAndScrolling()
         {
-            // Level space: the level offset is added. Without CenterCol the box sits at the top-left
-            // of the drawn frame, Location + Offset.
+            // Level space: the level offset is added. Without CenterCol the box is centred across the
+            // drawn frame's bottom, so a platform's, as big as its frame, is the frame at Location + Offset.
             Global.levelOffset = new Vector2(-300, 40);
             Sprite plat = new Sprite(null, new Vector2(500, 200), 128, 64, 0, 0, 0.5f);
             plat.Origin = new Vector2(0, 15);
