@@ -193,7 +193,7 @@ namespace ChesterClean
             Gravity(1f / Global.fStyleFallSpeed);
             Move(contInput);
 
-            if (iLife > 0 && Image.Location.Y > 740)
+            if (iLife > 0 && Image.Location.Y - Global.levelOffset.Y > 740)
             {
                 // Fell off the level: back to the last ground stood on, and knocked out unless
                 // falling is off (easy).

@@ -31,7 +31,7 @@ namespace ChesterClean.Tests
         private int[] iMapSelectedGame = (int[])Game1.mapMain.getLstSelected().Clone();
         private int iDifficultyGame = Global.iDifficulty;
         private bool bRaveGame = Global.bRaveUnlocked, bCollisionGame = Global.bCollisionUnlocked, bDeityGame = Global.bDeityUnlocked;
-        private bool bBlockLockedGame = Game1.lstCharacters[4].Locked;
+        private bool bNoFallGame = Global.bNoFall, bBlockLockedGame = Game1.lstCharacters[4].Locked;
         private Character charActiveGame = Game1.charActive;
         private int iCharacterGame = Global.iCharacter, iLastCharGame = Global.iLastChar;
 
@@ -69,6 +69,7 @@ namespace ChesterClean.Tests
             Global.bPause = false;
             Global.dictCheckpoints.Clear();
             Global.levelOffset = Vector2.Zero;
+            Global.bNoFall = bNoFallGame;
             Global.iKnockedCharacters.Clear();
             Game1.charActive.Reset();
             Game1.charActive = charActiveGame;
@@ -228,6 +229,26 @@ namespace ChesterClean.Tests
                 Assert.Equal(360, shot.Image.Location.X - v2Fired.X);
                 Frame(Keys.Space); // RT: the next one takes over
             }
+        }
+
+        [Fact]
+        public void WalkingIntoAPitEndsTheFall()
+        {
+            Global.bNoFall = false;
+            Start();
+            for (int i = 0; i < 60; i++)
+                Frame();
+            Vector2 v2Ground = Game1.charActive.Image.Location - Global.levelOffset;
+
+            // Off the floor's left end, and down.
+            bool bKnockedOut = false;
+            for (int i = 0; i < 200 && !bKnockedOut; i++)
+            {
+                Frame(Keys.Left);
+                bKnockedOut = Game1.charActive.Life == 0;
+            }
+            Assert.True(bKnockedOut);
+            Assert.Equal(v2Ground.Y, Game1.charActive.Image.Location.Y - Global.levelOffset.Y); // back on the last ground
         }
 
         #endregion
