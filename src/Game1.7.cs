@@ -102,19 +102,21 @@ namespace ChesterClean
         }
 
         /// <summary>
-        /// Starts the character at the screen's top-left, on its level's checkpoint (a level
-        /// position, keyed by level name) or else on the start, which Load keeps negated as the
-        /// level offset that puts it there.
+        /// Starts the character at the screen's top-left, on its level's checkpoint (the level
+        /// position of the checkpoint item's centre, keyed by level name) or else on the start,
+        /// which Load keeps negated as the level offset that puts it there. At a checkpoint the
+        /// middle of its feet goes on the item's centre, above the ground, so it lands there.
         /// </summary>
         static void PlaceAtCheckpoint()
         {
+            charActive.Image.Location = Vector2.Zero;
+            Rectangle rBox = charActive.Image.BoundBox();
             if (Global.dictCheckpoints.ContainsKey(Global.strLevelName))
-                Global.levelOffset = -Global.dictCheckpoints[Global.strLevelName];
+                Global.levelOffset = new Vector2(rBox.Center.X, rBox.Bottom) - Global.dictCheckpoints[Global.strLevelName];
             else
                 Global.levelOffset = game.v2LevelStart;
             scrollX = 0;
             scrollY = 0;
-            charActive.Image.Location = Vector2.Zero;
         }
 
         /// <summary>

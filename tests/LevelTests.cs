@@ -203,7 +203,7 @@ namespace ChesterClean.Tests
 
             Assert.Equal(Game1.GameState.Level, Game1.currentState);
             Assert.False(Global.bPause);
-            Assert.Equal(new Vector2(-1200, -550), Global.levelOffset);
+            Assert.Equal(new Vector2(52 - 1200, 90 - 550), Global.levelOffset); // the feet's middle on it
             Assert.Equal(platMoving.LocSave, platMoving.Location);
         }
 
@@ -249,6 +249,19 @@ namespace ChesterClean.Tests
             }
             Assert.True(bKnockedOut);
             Assert.Equal(v2Ground.Y, Game1.charActive.Image.Location.Y - Global.levelOffset.Y); // back on the last ground
+        }
+
+        [Fact]
+        public void ALevelEnteredAtItsCheckpointStandsThere()
+        {
+            Global.AddCheckpoint("CandyHills", new Vector2(1200, 550)); // the checkpoint item's centre
+            Start();
+            for (int i = 0; i < 60; i++)
+                Frame();
+
+            Rectangle rBox = Game1.charActive.Image.BoundBox();
+            Assert.Equal(Game1.platforms[0].Image.BoundBox().Top, rBox.Bottom);
+            Assert.Equal(1200, rBox.Center.X - (int)Global.levelOffset.X);
         }
 
         #endregion
