@@ -192,11 +192,10 @@ namespace ChesterClean
             t2Loading = Content.Load<Texture2D>("loading");
             t2Title = Content.Load<Texture2D>("Menu//title");
 
-            // The cursor's hot spot is its top-left pixel, so its box is the one pixel under the
-            // mouse.
+            // The cursor is drawn centred on the mouse, so its centred box is the one pixel under
+            // it; the description hangs off its lower-right corner.
             spCursor = new Sprite(Content.Load<Texture2D>("cursor"), Vector2.Zero, 64, 64, 0, 0, 0f);
-            spCursor.Origin = Vector2.Zero;
-            spCursor.CenterCol = false;
+            spCursor.Origin = new Vector2(31.5f, 31.5f);
             spCursor.CollideWidth = 1;
             spCursor.CollideHeight = 1;
             spCursor.Scrolling = false;

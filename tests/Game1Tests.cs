@@ -168,6 +168,21 @@ namespace ChesterClean.Tests
         }
 
         [Fact]
+        public void TheCursorTakesTheRegionUnderTheMousePoint()
+        {
+            MouseClick mcCancel = new MouseClick(new Rectangle(679, 260, 115, 25), 19, 0);
+            input.MouseOnNumber = 0;
+            Game1.spCursor.Location = new Vector2(678, 259); // just off the region's corner
+            mcCancel.Update(input);
+            Assert.Equal(0, input.MouseOnNumber);
+
+            Game1.spCursor.Location = new Vector2(679, 260);
+            mcCancel.Update(input);
+            Game1.spCursor.Location = Vector2.Zero;
+            Assert.Equal(19, input.MouseOnNumber);
+        }
+
+        [Fact]
         public void OptionsFromTheMapReachKeyBinding()
         {
             OnQuietMap();
@@ -455,15 +470,16 @@ namespace ChesterClean.Tests
 
         /// <summary>
         /// Every placeholder sound is the same blank sample, so the sound test's first sound is
-        /// given a pitch of its own here and the instances MonoGame plays are looked at.
+        /// swapped here for a disposed one, which fails in MonoGame's play call.
         /// </summary>
         [Fact]
         public void TheSoundTestPlaysOnlyOnceBought()
         {
             Dictionary<string, SoundFX[]> dictSounds = (Dictionary<string, SoundFX[]>)typeof(SoundMan).GetField("soundsVariant", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            List<SoundEffectInstance> lstPlaying = (List<SoundEffectInstance>)typeof(SoundEffect).Assembly.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool").GetField("_playingInstances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             SoundFX[] sfxGame = dictSounds[SoundMan.SoundName(0)];
-            dictSounds[SoundMan.SoundName(0)] = new SoundFX[] { new SoundFX(game.Content.Load<SoundEffect>("Sound\\xact\\blank1"), 0.5f, 1f, false) };
+            SoundEffect seDisposed = new SoundEffect(new byte[4], 22050, AudioChannels.Mono);
+            seDisposed.Dispose();
+            dictSounds[SoundMan.SoundName(0)] = new SoundFX[] { new SoundFX(seDisposed, 0f, 1f, false) };
             try
             {
                 Global.bSoundTestUnlocked = false;
@@ -472,11 +488,11 @@ namespace ChesterClean.Tests
                     Frame(key);
                 Assert.Equal("Sound", Game1.strActiveMenu);
 
-                Frame(Keys.D); // PlaySound
-                Assert.DoesNotContain(lstPlaying, sei => sei.Pitch == 0.5f);
+                Frame(Keys.D); // PlaySound, refused: the disposed sound is not played
                 Global.bSoundTestUnlocked = true;
-                Frame(Keys.D);
-                Assert.Contains(lstPlaying, sei => sei.Pitch == 0.5f);
+                FrameworkDispatcher.Update(); // takes back the finished sounds, so the pool has room
+                Exception exPlayed = Assert.ThrowsAny<Exception>(() => Frame(Keys.D));
+                Assert.Contains("SoundEffect.Play(", exPlayed.StackTrace);
             }
             finally
             {
