@@ -637,7 +637,7 @@ namespace ChesterClean
                             || (solDir == 1 && Image.Speed.X < 0))
                         {
                             //Bounce off wall
-                            Image.Speed *= new Vector2(-1, 1) + platTemp.v2Movement;
+                            Image.Speed = Image.Speed * new Vector2(-1, 1) + platTemp.v2Movement;
                             if (solDir == 1)
                             {
                                 Game1.AddEffect(6,

@@ -63,6 +63,7 @@ namespace ChesterClean
 
             spAmmo = new Sprite(Game1.t2BulletsUser, location, 64, 32, 0, 14, 0.002511f);
             spAmmo.DepthScroll = false;
+            spAmmo.FrameWidth = 47;
 
             Shield = true;
         }

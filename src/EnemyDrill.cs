@@ -39,9 +39,9 @@ namespace ChesterClean
         #region Methods
         public override void SpecialUpdate(Character chester, GameTime gameTime)
         {
-            // The modulo window fires for about 0.01 seconds at each multiple of fActionTime *
-            // fSpawnRate, and the offset lets drills sharing a period fire out of step.
-            if (!Image.Collide && (gameTime.TotalGameTime.TotalSeconds + fTimeOffset) % (fActionTime * Global.fSpawnRate) <= 0.01 && Image.Active) //on the off cycle, turn on the drill and start the on delay
+            // The modulo window is one frame long at each multiple of fActionTime * fSpawnRate,
+            // and the offset lets drills sharing a period fire out of step.
+            if (!Image.Collide && (gameTime.TotalGameTime.TotalSeconds + fTimeOffset) % (fActionTime * Global.fSpawnRate) < gameTime.ElapsedGameTime.TotalSeconds && Image.Active) //on the off cycle, turn on the drill and start the on delay
             {
                 //turn on collisions and the drill animation
                 Image.CurrentFrame = 0;

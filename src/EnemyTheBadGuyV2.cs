@@ -29,9 +29,9 @@ namespace ChesterClean
         private int iDeathCounter = 0;
         /// <summary>
         /// Last health threshold yelled at; each yell fires once as life drops past 54, 36, 19 and
-        /// 8 of the 72 starting life.
+        /// 8 of the 72 starting life. 10 leaves none to yell while the bar fills from empty.
         /// </summary>
-        private int iLastYell = 100;
+        private int iLastYell = 10;
 
         private bool bMoving = false;
         private bool bFalling = true;
@@ -92,6 +92,7 @@ namespace ChesterClean
                 SetSprite("ChargeForwardAttack");
 
                 SoundMan.PlaySound(1, "enemy_tbg2YellDeath");
+                SoundMan.StopSound("enemy_tbg2Charge");
             }
 
             iDeathCounter++;
@@ -140,6 +141,7 @@ namespace ChesterClean
             iPlatStart = 0;
             iPlatEnd = 0;
             iDeathCounter = 0;
+            iLastYell = 10;
 
             SetSprite("Idle");
 
@@ -148,7 +150,7 @@ namespace ChesterClean
 
         /// <summary>
         /// Switches the sprite, state and attack; the charge sound keeps playing until Attacking
-        /// stops it on the last frame of the attack.
+        /// stops it on the last frame of the attack, or the boss dies.
         /// </summary>
         public void LaunchAttack(string attack){
             switch (attack)
@@ -338,7 +340,7 @@ namespace ChesterClean
 
                 SetSprite("Idle");
 
-                // Resets the yell chain so the 75 percent yell waits for real damage.
+                // Starts the yell chain, so the 75 percent yell waits for real damage.
                 iLastYell = 100;
             }
         }

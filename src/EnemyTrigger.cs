@@ -87,7 +87,7 @@ namespace ChesterClean
             // Stored in level coordinates, so the box is shifted by the level offset to compare
             // with the player.
             if (new Rectangle(rectLocation.X + (int)Global.levelOffset.X, rectLocation.Y + (int)Global.levelOffset.Y, rectLocation.Width, rectLocation.Height).Intersects(chester.Image.BoundBox())
-                && gameTime.TotalGameTime.TotalSeconds % fSpawnDelay < 0.01)
+                && gameTime.TotalGameTime.TotalSeconds % fSpawnDelay < gameTime.ElapsedGameTime.TotalSeconds)
             {
                 SpawnEnemy();
             }
