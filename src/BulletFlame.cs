@@ -13,7 +13,7 @@ namespace ChesterClean
     {
         int iFlameLife = 60;
 
-        public BulletFlame(Vector2 location, int iElementType)
+        public BulletFlame(Vector2 location, Vector2 v2Direction, int iElementType)
         {
             Image = new Sprite(Game1.t2Bullets, location, 128, 256, 0, 1, .002511f);
             Image.FrameLast = 3;
@@ -21,7 +21,14 @@ namespace ChesterClean
             Image.CollideWidth = 30;
             Image.CollideHeight = 240;
             Image.DepthScroll = false;
-            Image.Origin = Vector2.Zero;
+            // The column stands upright about its centre and is turned to point along
+            // v2Direction; lying across, its box lies across too.
+            Image.Rotation = (float)System.Math.Atan2(v2Direction.X, -v2Direction.Y);
+            if (v2Direction.X != 0)
+            {
+                Image.CollideWidth = 240;
+                Image.CollideHeight = 30;
+            }
 
             ElementType = iElementType;
             Destroyable = false;
@@ -47,7 +54,7 @@ namespace ChesterClean
             // Frames 57, 54 and so on down to 0 spawn an effect, 20 in total.
             if (iFlameLife % 3 == 0)
             {
-                Game1.AddEffect(14, Image.Location + new Vector2(74, 45));
+                Game1.AddEffect(14, Image.Location + Vector2.Transform(new Vector2(10, -83), Matrix.CreateRotationZ(Image.Rotation)));
             }
         }
 

@@ -66,13 +66,12 @@ namespace ChesterClean
         #region Methods
         public override void SpecialUpdate(Character chester, GameTime gameTime)
         {
-            // Uses the same clock window as the drill, so it can fire on more than one frame per
-            // window if frames are short.
-            if ((gameTime.TotalGameTime.TotalSeconds + fTimeOffset) % (fActionTime * Global.fSpawnRate) <= 0.01) //shoots bullets at a stable clock
+            // Uses the same one-frame clock window as the drill.
+            if ((gameTime.TotalGameTime.TotalSeconds + fTimeOffset) % (fActionTime * Global.fSpawnRate) < gameTime.ElapsedGameTime.TotalSeconds) //shoots bullets at a stable clock
             {
                 Vector2 v2DirFlame;
-                // v2DirFlame is chosen here but not passed on, and the bullet is spawned at a
-                // fixed offset from this sprite.
+                // The flame's root sits 14 px into the nozzle, 8 px across from its middle, and
+                // the column runs out along v2DirFlame.
                 if (iDirection == 3) //generates the right flame direction
                     v2DirFlame = new Vector2(-1, 0);
                 else if (iDirection == 1)
@@ -81,7 +80,7 @@ namespace ChesterClean
                     v2DirFlame = new Vector2(0, 1);
                 else
                     v2DirFlame = new Vector2(0, -1);
-                Game1.AddBullets(false, 3, 0, new Vector2(Image.Location.X + Image.Offset.X - 40, Image.Location.Y + Image.Offset.Y - 256 + 14), Vector2.Zero, ElementType);
+                Game1.AddBullets(false, 3, 0, Image.Location + Image.Offset + new Vector2(32, 32) + v2DirFlame * 146 + new Vector2(v2DirFlame.Y, -v2DirFlame.X) * 8, v2DirFlame, ElementType);
             }
         }
         #endregion

@@ -44,6 +44,7 @@ namespace ChesterClean
         public EnemyHopper(Vector2 v2Location, int version)
             : base(v2Location)
         {
+            Invincible = false;
             switch (version)
             {
                 case 1:
@@ -89,9 +90,6 @@ namespace ChesterClean
             Image.FrameDelay = 10;
             Image.CenterCol = true;
             Image.Speed = new Vector2(0, 0);
-            // This runs after the switch, so the Invincible = true set for version 1 never
-            // survives construction.
-            Invincible = false;
             Image.ActiveDist = 0;
             iLife = iStartLife;
             SetRaveColor();

@@ -152,6 +152,8 @@ namespace ChesterClean
         public override void SpecialUpdate(Character chester, GameTime gameTime)
         {
             iHideCounter--;
+            // Version 1 is drawn from frames 0 to 4 of its row, the other from 5 to 9.
+            int iFirst = iVersion == 1 ? 0 : 5;
 
             // A tick can match more than one action time only if the list holds duplicates, firing
             // twice.
@@ -166,9 +168,9 @@ namespace ChesterClean
                     else
                         Game1.AddBullets(false, 2, iDirection, new Vector2(Image.Location.X + Image.Offset.X + (Image.FrameWidth / 2), Image.Location.Y + Image.Offset.Y + (Image.FrameHeight / 2)), Vector2.Zero, ElementType);
                     Image.FrameCounter = 0;
-                    Image.FrameFirst = 0;
-                    Image.CurrentFrame = 2;
-                    Image.FrameLast = 1;
+                    Image.FrameFirst = iFirst;
+                    Image.CurrentFrame = iFirst + 2;
+                    Image.FrameLast = iFirst + 1;
                     Invincible = false;
                     SoundMan.PlaySound(1, "enemy_amamiroo");
                 }
@@ -178,9 +180,9 @@ namespace ChesterClean
             // zero.
             if (iHideCounter == 0)
             {
-                Image.FrameFirst = 3;
-                Image.CurrentFrame = 3;
-                Image.FrameLast = 4;
+                Image.FrameFirst = iFirst + 3;
+                Image.CurrentFrame = iFirst + 3;
+                Image.FrameLast = iFirst + 4;
                 Invincible = true;
             }
         }

@@ -44,8 +44,8 @@ namespace ChesterClean
                     iMaxSpeed = 0;
                     iJump = 16;
                     iHoming = 0;
-                    // This value stays because this constructor sets nothing after it. Version 1
-                    // remains invincible, unlike the base hopper.
+                    // This value stays because this constructor sets nothing after it, so version
+                    // 1 remains invincible, as the base hopper's version 1 is.
                     Invincible = true;
                     Image = new Sprite(Game1.t2Enemies["enemy"], v2Location, 128, 128, 0, 12, 0.0025f);
                     Image.Collide = true;

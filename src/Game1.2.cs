@@ -733,7 +733,7 @@ namespace ChesterClean
                         else v2BulletDirection = new Vector2(0, -1);
                         break;
                     case 3:
-                        bulletsEnemy.Add(new BulletFlame(v2Location, iElementType));
+                        bulletsEnemy.Add(new BulletFlame(v2Location, v2BulletDirection, iElementType));
                         SoundMan.PlaySound(1, "enemy_flamethrower");
                         break;
                     case 4:

@@ -56,11 +56,11 @@ namespace ChesterClean
     #region Gameplay Options
     public static int iDifficulty = 1;
     public static int iExpMod = 0;
-    public static float fDamageMod = 2.0f;
+    public static float fDamageMod = 1.0f;
     public static float fSpawnRate = 1.0f;
     public static float fEnemySpeed = 1.0f;
     public static float fAttackMod = 1.0f;
-    public static int iReviveSetting = 600;
+    public static int iReviveSetting = 360;
     public static bool bWeakBullets = false, bStrongBullets = false;
     public static bool bNoFall = false;
     public static int iEnemyCount = 0;
@@ -834,7 +834,7 @@ namespace ChesterClean
         }
       }
       // The credits display follows the highest comic number viewed.
-      Game1.iDisplayCredits = lstViewedComics.Max();
+      Game1.iDisplayCredits = lstViewedComics.DefaultIfEmpty().Max();
     }
 
     public static void UsedSpecialsLoad(string strTemp)

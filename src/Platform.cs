@@ -434,8 +434,6 @@ namespace ChesterClean
                     Image.Location = v2LocSave + (Global.lstOrbits[iCurrentOrbit] * iOrbitRadius);
                     v2Change = v2Change - Image.Location;
                     v2Change *= -1;
-                    // Adds half a pixel to the horizontal change on every orbit step.
-                    v2Change.X += 0.5f;
                 }
 
                 // Always moving towards a target node ...
@@ -463,7 +461,8 @@ namespace ChesterClean
                   else // Platform Made it to node
                   {
                     // On the frame the target is in reach the platform snaps onto it; on the next
-                    // it picks the next node.
+                    // it picks the next node, with no change since it stays put.
+                    v2Change = v2Target - Image.Location;
                     if (v2Target == Image.Location)
                     {
                       if (lstNodes.Count > 0)

@@ -51,6 +51,7 @@ namespace ChesterClean.Tests
             Game1.items.Clear();
             Game1.bulletsUser.Clear();
             Game1.bulletsUserSpecial.Clear();
+            Game1.bulletsEnemy.Clear();
         }
 
         private Enemy Add(string strType)
@@ -149,6 +150,52 @@ namespace ChesterClean.Tests
             Assert.Equal(1, enemy.Life);
             enemy.Hit(1, chester, true, 0); // a weak spot ignores invincibility
             Assert.True(enemy.Image.Disabled);
+
+            // The rock hopper is built invincible, the paper one is not.
+            Assert.True(Add("hopperRock").Invincible);
+            Assert.False(Add("hopperPaper").Invincible);
+        }
+
+        [Fact]
+        public void AFlamethrowerFiresItsFlameTheWayItFaces()
+        {
+            GameTime gtFire = new GameTime(TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(1 / 60.0));
+            var lstFacings = new (string strType, Vector2 v2Dir)[]
+            {
+                ("flamethrowerUp", new Vector2(0, -1)), ("flamethrowerRight", new Vector2(1, 0)),
+                ("flamethrowerDown", new Vector2(0, 1)), ("flamethrowerLeft", new Vector2(-1, 0))
+            };
+            foreach (var t in lstFacings)
+            {
+                Enemy enemy = Add(t.strType);
+                Game1.bulletsEnemy.Clear();
+                Game1.lstActiveEnemies.Clear();
+                enemy.Update(chester, gtFire);
+
+                // The column runs out from the nozzle along the facing, 240 long and 30 across.
+                Rectangle rFlame = Game1.bulletsEnemy.Single().Image.BoundBox();
+                Vector2 v2Out = (rFlame.Center - enemy.Image.BoundBox().Center).ToVector2();
+                Assert.True(Vector2.Dot(v2Out, t.v2Dir) > 100, t.strType);
+                Assert.Equal(t.v2Dir.X != 0 ? 240 : 30, rFlame.Width);
+            }
+        }
+
+        [Fact]
+        public void AToolOpensToFireAndClosesOnItsOwnVersionsFrames()
+        {
+            Enemy tool = Add("toolBlueRight");
+            Game1.iCounter = 50; // its action time in a 200 tick cycle
+            Frame(tool);
+            Assert.Equal(5, tool.Image.FrameFirst);
+            Assert.Equal(6, tool.Image.FrameLast);
+            Assert.False(tool.Invincible);
+
+            Game1.iCounter = 51;
+            for (int i = 0; i < 40; i++)
+                Frame(tool);
+            Assert.Equal(8, tool.Image.FrameFirst);
+            Assert.Equal(9, tool.Image.FrameLast);
+            Assert.True(tool.Invincible);
         }
 
         [Fact]

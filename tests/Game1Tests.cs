@@ -466,6 +466,16 @@ namespace ChesterClean.Tests
             Assert.Equal(2.5f, Global.fDamageMod);
             Assert.Equal(0, Global.iReviveSetting);
             Assert.Equal("Options", Game1.strActiveMenu);
+
+            // A fresh start is on Normal with Normal's modifiers, as choosing Normal would leave
+            // it; the game's assembly is loaded afresh to see its start values.
+            Global.iDifficulty = -1;
+            Global.SetDifficulty(1);
+            Type globalFresh = new System.Runtime.Loader.AssemblyLoadContext("fresh start", true)
+                .LoadFromAssemblyPath(typeof(Global).Assembly.Location).GetType(typeof(Global).FullName);
+            foreach (string strField in new string[] { "iDifficulty", "iExpMod", "fDamageMod", "fAttackMod", "fSpawnRate",
+                "fEnemySpeed", "iReviveSetting", "bWeakBullets", "bStrongBullets", "bNoFall" })
+                Assert.Equal(typeof(Global).GetField(strField).GetValue(null), globalFresh.GetField(strField).GetValue(null));
         }
 
         /// <summary>

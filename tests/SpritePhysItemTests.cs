@@ -396,16 +396,39 @@ namespace ChesterClean.Tests
         {
             Game1.platforms.Add(new Platform(new Sprite(null, new Vector2(0, 600), 64, 32, 0, 0, 0.5f), 0, 1, 0, 1, Vector2.Zero, 5, 0, 1, 50, false, false, false, true, false, 0, true));
             Platform plat = new Platform(new Sprite(null, new Vector2(400, 400), 128, 32, 0, 0, 0.5f), 0, 1, 1, 4, Vector2.Zero, 5, 0, 1, 50, false, false, false, true, false, 0, true);
-            plat.AddPathNode(new Vector2(440, 400));
+            plat.AddPathNode(new Vector2(442, 400));
             Game1.platforms.Add(plat);
             Item item = new Item(new Vector2(420, 360), null, 0, 1, "NA", false);
 
-            for (int i = 0; i < 5; i++)
+            // Ten whole steps, the short last one onto the node, and the frame that picks the next.
+            for (int i = 0; i < 12; i++)
                 plat.Update(new GameTime(), true);
 
             Game1.lstActivePlats.Clear();
+            Assert.Equal(442, plat.Location.X);
             Assert.Equal(plat.Location.X + 20, item.Image.Location.X);
-            Assert.True(plat.Location.X > 400);
+        }
+
+        [Fact]
+        public void AnItemRidesAnOrbitingPlatformWithoutDrifting()
+        {
+            Game1 game = TestGame.Game;
+            Game1.GameState stateGame = Game1.currentState;
+            Game1.StartLevel(Global.strLevelName); // a level's start builds the orbit table
+            Game1.currentState = stateGame;
+            Game1.platforms.Add(new Platform(new Sprite(null, new Vector2(0, 600), 64, 32, 0, 0, 0.5f), 0, 1, 0, 1, Vector2.Zero, 5, 0, 1, 50, false, false, false, true, false, 0, true));
+            Platform plat = new Platform(new Sprite(null, new Vector2(400, 400), 128, 32, 0, 0, 0.5f), 0, 1, 1, 4, Vector2.Zero, 5, 0, 1, 50, false, false, true, true, false, 0, true);
+            Game1.platforms.Add(plat);
+            Item item = new Item(new Vector2(420, 360), null, 0, 1, "NA", false);
+            plat.Update(new GameTime(), true);
+            Vector2 v2Ride = item.Image.Location - plat.Location;
+
+            for (int i = 0; i < 84; i++)
+                plat.Update(new GameTime(), true);
+
+            Game1.lstActivePlats.Clear();
+            Assert.Equal(v2Ride.X, (item.Image.Location - plat.Location).X, 0.01f);
+            Assert.Equal(v2Ride.Y, (item.Image.Location - plat.Location).Y, 0.01f);
         }
 
         #endregion
