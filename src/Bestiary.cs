@@ -319,7 +319,7 @@ namespace ChesterClean
             }
 
             //Page numbers
-            spriteBatch.DrawString(fontDesc, "Page " + (iActiveEntry[iActiveBst] + 1) + "/" + lstEntries[iActiveBst].Count() + " (" + Math.Round((double)lstUnlocked[iActiveBst].Count() / (double)lstEntries[iActiveBst].Count() * 100.0, 0) + "% complete)", new Vector2(735, 560), new Color(0, 0, 0, 235));
+            spriteBatch.DrawString(fontDesc, "Page " + (iActiveEntry[iActiveBst] + 1) + "/" + lstEntries[iActiveBst].Count() + " (" + Math.Round((double)lstUnlocked[iActiveBst].Count() / lstEntries[iActiveBst].Count() * 100.0, 0) + "% complete)", new Vector2(735, 560), new Color(0, 0, 0, 235));
 
             int iNext;
             // The neighbouring page numbers are 1-based and wrap: on the last of 10 pages next

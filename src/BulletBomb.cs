@@ -517,8 +517,8 @@ namespace ChesterClean
             Image.FrameDelay = iFrameTime;
             // Collision box is 1.5x the listed size, truncated: 25 gives 37, 40 gives 60, 50 gives
             // 75.
-            Image.CollideWidth = (int)(((float)iCollideWidth) * 1.5f);
-            Image.CollideHeight = (int)(((float)iCollideHeight) * 1.5f);
+            Image.CollideWidth = (int)(iCollideWidth * 1.5f);
+            Image.CollideHeight = (int)(iCollideHeight * 1.5f);
             Image.DepthScroll = false;
             Image.Rotation = fTempRotation;
             Image.Origin = v2TempOffset;

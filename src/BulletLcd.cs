@@ -88,7 +88,7 @@ namespace ChesterClean
             Image.ActiveDist = activeDist;
             Image.Collide = true;
             // Speed scales the direction, so a unit direction gives 80 pixels per step.
-            Image.Speed = (float)speed * v2Direction;
+            Image.Speed = speed * v2Direction;
             ElementType = iElementType;
 
 

@@ -89,7 +89,7 @@ namespace ChesterClean
                 iAmmo--;
                 // The ammo bar width runs from 20 when empty to 47 when full; with 1 of 3 left it
                 // is 29.
-                spAmmo.FrameWidth = (int)(((float)iAmmo / (float)iAmmoMax) * 27f + 20);
+                spAmmo.FrameWidth = (int)(((float)iAmmo / iAmmoMax) * 27f + 20);
             }
             else if (!chester.Attacked)
                 bDisable = false;
@@ -99,7 +99,7 @@ namespace ChesterClean
             {
                 iAmmo++;
                 SoundMan.PlaySound(1, "ammoUp");
-                spAmmo.FrameWidth = (int)(((float)iAmmo / (float)iAmmoMax) * 27f + 20);
+                spAmmo.FrameWidth = (int)(((float)iAmmo / iAmmoMax) * 27f + 20);
             }
 
             base.SpecialUpdate(chester);

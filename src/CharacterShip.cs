@@ -75,7 +75,7 @@ namespace ChesterClean
 
             // Preview sprites are spread 90 pixels apart by type, starting at x = 80, and start
             // above the screen at y = -100.
-            SelectPrev = new Sprite(t2Texture, new Vector2((float)(iType * 90 + 80), -100), 128, 128, 0, 0, 0.00000112f);
+            SelectPrev = new Sprite(t2Texture, new Vector2(iType * 90 + 80, -100), 128, 128, 0, 0, 0.00000112f);
             SelectPrev.Scrolling = false;
 
             Image.DrawRave = new Color(254, 254, 254);

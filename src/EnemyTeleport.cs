@@ -206,7 +206,7 @@ namespace ChesterClean
                     // The speed mod opposes the launch speed. With speed 2 and turn speed 75 it is
                     // -2/75 per frame, so the enemy decelerates and reverses about 75 frames after
                     // appearing.
-                    Image.SpeedMod = -v2SetSpeed / (float)iTurnSpeed;
+                    Image.SpeedMod = -v2SetSpeed / iTurnSpeed;
 
                     Image.Tint = new Color(255, 255, 255, 255);
                 }

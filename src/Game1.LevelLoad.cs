@@ -149,7 +149,7 @@ namespace ChesterClean
 
                     // Both start coordinates are negated when stored, so for example startX 300
                     // gives -300. The map values must be integers.
-                    this.v2LevelStart = new Vector2((float)-int.Parse(this.doc.Root.Element("startX").Value), (float)-int.Parse(this.doc.Root.Element("startY").Value));
+                    this.v2LevelStart = new Vector2(-int.Parse(this.doc.Root.Element("startX").Value), -int.Parse(this.doc.Root.Element("startY").Value));
 
                     this.strStyleOverride = this.doc.Root.Element("style").Value;
                     Global.iStyleOverride = int.Parse(this.strStyleOverride);
@@ -340,7 +340,7 @@ namespace ChesterClean
                         // sheets, keyed by style id. Integer fields use int.Parse, so a decimal
                         // value such as "12.5" throws. Float fields are parsed with the invariant
                         // culture, so "0.5" reads the same whatever the system locale is.
-                        Game1.platforms.Add(new Platform(new Sprite(this.lstDictPlats[this.strStyles[0]][plat.pTxtr], new Vector2((float)int.Parse(plat.pX), (float)int.Parse(plat.pY)), int.Parse(plat.pWidth), int.Parse(plat.pHeight), int.Parse(plat.pFrame), int.Parse(plat.pRow), float.Parse(plat.pLayer, System.Globalization.CultureInfo.InvariantCulture)), int.Parse(plat.pFrameLast), int.Parse(plat.pSolid), int.Parse(plat.pGroup), float.Parse(plat.pSpeed, System.Globalization.CultureInfo.InvariantCulture), new Vector2((float)int.Parse(plat.pSlideX), (float)int.Parse(plat.pSlideY)), float.Parse(plat.pSlip, System.Globalization.CultureInfo.InvariantCulture), float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture), int.Parse(plat.pLife), int.Parse(plat.pOrbitRad), bool.Parse(plat.pVanish), bool.Parse(plat.pDest), bool.Parse(plat.pOrbit), bool.Parse(plat.pActiv), bool.Parse(plat.pDeactiv), int.Parse(plat.pActivDelay), bool.Parse(plat.pLoop)));
+                        Game1.platforms.Add(new Platform(new Sprite(this.lstDictPlats[this.strStyles[0]][plat.pTxtr], new Vector2(int.Parse(plat.pX), int.Parse(plat.pY)), int.Parse(plat.pWidth), int.Parse(plat.pHeight), int.Parse(plat.pFrame), int.Parse(plat.pRow), float.Parse(plat.pLayer, System.Globalization.CultureInfo.InvariantCulture)), int.Parse(plat.pFrameLast), int.Parse(plat.pSolid), int.Parse(plat.pGroup), float.Parse(plat.pSpeed, System.Globalization.CultureInfo.InvariantCulture), new Vector2(int.Parse(plat.pSlideX), int.Parse(plat.pSlideY)), float.Parse(plat.pSlip, System.Globalization.CultureInfo.InvariantCulture), float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture), int.Parse(plat.pLife), int.Parse(plat.pOrbitRad), bool.Parse(plat.pVanish), bool.Parse(plat.pDest), bool.Parse(plat.pOrbit), bool.Parse(plat.pActiv), bool.Parse(plat.pDeactiv), int.Parse(plat.pActivDelay), bool.Parse(plat.pLoop)));
                         int ind = 0;
 
                         foreach (string style in this.strStyles)
@@ -382,8 +382,8 @@ namespace ChesterClean
                     foreach (var p in platMove)
                     {
                         Vector2 vTemp = new Vector2();
-                        vTemp.X = (float)int.Parse(p.pmMoveX);
-                        vTemp.Y = (float)int.Parse(p.pmMoveY);
+                        vTemp.X = int.Parse(p.pmMoveX);
+                        vTemp.Y = int.Parse(p.pmMoveY);
 
                         int iTemp = int.Parse(p.pmGroup);
 
@@ -481,11 +481,11 @@ namespace ChesterClean
                         string effect = bgSprite.sEffect;
                         SpriteEffects eff;
                         if (effect == "FlipVertically")
-                        { eff = (SpriteEffects)SpriteEffects.FlipVertically; }
+                        { eff = SpriteEffects.FlipVertically; }
                         else if (effect == "FlipHorizontally")
-                        { eff = (SpriteEffects)SpriteEffects.FlipHorizontally; }
+                        { eff = SpriteEffects.FlipHorizontally; }
                         else
-                        { eff = (SpriteEffects)SpriteEffects.None; }
+                        { eff = SpriteEffects.None; }
 
                         Game1.sprites.Add(new Sprite(this.lstDictBgSprites[this.strStyles[0]][bgSprite.sTxtr], position, width, height, 0, 0, layer));
                         this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
@@ -588,8 +588,8 @@ namespace ChesterClean
                         var sprite = s;
                         i++;
                         Vector2 position = new Vector2();
-                        position.X = (float)int.Parse(sprite.sX);
-                        position.Y = (float)int.Parse(sprite.sY);
+                        position.X = int.Parse(sprite.sX);
+                        position.Y = int.Parse(sprite.sY);
                         int width = int.Parse(sprite.sWidth);
                         int height = int.Parse(sprite.sHeight);
                         int frame = int.Parse(sprite.sFrame);
@@ -616,15 +616,15 @@ namespace ChesterClean
                             string effect = sprite.sEffect;
                             if (effect == "FlipVertically")
                             {
-                                eff = (SpriteEffects)SpriteEffects.FlipVertically;
+                                eff = SpriteEffects.FlipVertically;
                             }
                             else if (effect == "FlipHorizontally")
                             {
-                                eff = (SpriteEffects)SpriteEffects.FlipHorizontally;
+                                eff = SpriteEffects.FlipHorizontally;
                             }
                             else
                             {
-                                eff = (SpriteEffects)SpriteEffects.None;
+                                eff = SpriteEffects.None;
                             }
                             Game1.sprites.Add(new Sprite(this.lstDictSprites[this.strStyles[0]][sprite.sTxtr], position, width, height, frame, row, layer));
                             this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
@@ -735,7 +735,7 @@ namespace ChesterClean
 
                      foreach (var coin in xmlItems)
                      {
-                         Vector2 position = new Vector2((float)int.Parse(coin.iX), (float)int.Parse(coin.iY));
+                         Vector2 position = new Vector2(int.Parse(coin.iX), int.Parse(coin.iY));
                          int type = int.Parse(coin.iType);
                          int pl = int.Parse(coin.iPlat);
 

@@ -43,8 +43,8 @@ namespace ChesterClean
                     // BoundKeys holds the key as a number. Casting it to Keys and calling ToString
                     // shows the enum name, for example Keys.Escape shows as "Escape". The
                     // positions must stay inside the click regions added during setup.
-                    this.spriteBatch.DrawString(fontBig, ((Keys)contInput.BoundKeys["A"]).ToString(), new Microsoft.Xna.Framework.Vector2(554f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.5f, SpriteEffects.None, 0f);
-                    this.spriteBatch.DrawString(fontBig, ((Keys)contInput.BoundKeys["B"]).ToString(), new Microsoft.Xna.Framework.Vector2(682f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.5f, SpriteEffects.None, 0f);
+                    this.spriteBatch.DrawString(fontBig, contInput.BoundKeys["A"].ToString(), new Microsoft.Xna.Framework.Vector2(554f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.5f, SpriteEffects.None, 0f);
+                    this.spriteBatch.DrawString(fontBig, contInput.BoundKeys["B"].ToString(), new Microsoft.Xna.Framework.Vector2(682f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.5f, SpriteEffects.None, 0f);
                     // Draws the 512 by 256 (0x200 by 0x100) top-left part of the quit texture at
                     // 384,118, so it covers x 384 to 896 and y 118 to 374. The key names at y 260
                     // fall inside it. The panel uses layer depth 1E-08, while the key text uses 0.
@@ -66,8 +66,8 @@ namespace ChesterClean
                     }
                     // The key names are drawn at scale 0.55 here, against 0.5 on the map prompt.
                     // The positions are the same.
-                    this.spriteBatch.DrawString(fontBig, ((Keys)contInput.BoundKeys["A"]).ToString(), new Microsoft.Xna.Framework.Vector2(554f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.55f, SpriteEffects.None, 0f);
-                    this.spriteBatch.DrawString(fontBig, ((Keys)contInput.BoundKeys["B"]).ToString(), new Microsoft.Xna.Framework.Vector2(682f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.55f, SpriteEffects.None, 0f);
+                    this.spriteBatch.DrawString(fontBig, contInput.BoundKeys["A"].ToString(), new Microsoft.Xna.Framework.Vector2(554f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.55f, SpriteEffects.None, 0f);
+                    this.spriteBatch.DrawString(fontBig, contInput.BoundKeys["B"].ToString(), new Microsoft.Xna.Framework.Vector2(682f, 260f), Microsoft.Xna.Framework.Color.Black, 0f, Microsoft.Xna.Framework.Vector2.Zero, 0.55f, SpriteEffects.None, 0f);
                     this.spriteBatch.Draw(t2Quit, new Microsoft.Xna.Framework.Vector2(384f, 118f), new Microsoft.Xna.Framework.Rectangle?(new Microsoft.Xna.Framework.Rectangle(0, 0, 0x200, 0x100)), Microsoft.Xna.Framework.Color.White, 0f, Microsoft.Xna.Framework.Vector2.Zero, 1f, SpriteEffects.None, 1E-08f);
                     return;
 

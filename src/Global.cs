@@ -1091,7 +1091,7 @@ namespace ChesterClean
       iTotal += Game1.bst.getTotalEntries(2);
 
       // This gives a percentage rounded to one decimal place. For example, 133 of 266 gives 50.0.
-      return (float)Math.Round((double)iTemp / (double)iTotal * 100, 1);
+      return (float)Math.Round((double)iTemp / iTotal * 100, 1);
     }
 
     /// <summary>

@@ -581,7 +581,7 @@ namespace ChesterClean
             {
                 // Each binding is stored as a Keys enum name, so GetKey must return a valid Keys
                 // value for the file to reload. Setting names match the ContInput key names.
-                Global.dictSettings[Global.SettingIndex(new StringBuilder(s))].Set(new StringBuilder(((Keys)contInput.GetKey(s)).ToString()));
+                Global.dictSettings[Global.SettingIndex(new StringBuilder(s))].Set(new StringBuilder(contInput.GetKey(s).ToString()));
             }
 
             // This overwrites Content\Settings.xml relative to the working directory, with every

@@ -379,7 +379,7 @@ namespace ChesterClean
                   s = sp;
                   // Green and blue fall with life left, e.g. life 1 of start 3 gives 85, a strong
                   // red tint.
-                  l = (int)(((float)iLife / (float)iStartLife) * 255);
+                  l = (int)(((float)iLife / iStartLife) * 255);
                   s.Tint = new Color(255, l, l);
                 }
               }
