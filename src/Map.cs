@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -216,12 +215,12 @@ namespace ChesterClean
                 // Items are added in file order, so an item's list position is the number that
                 // SelUp/SelDown/SelLeft/SelRight in other items refer to.
                 AddItem(new MapItem(item.Title, item.LoadText, new Vector2(int.Parse(item.X), int.Parse(item.Y)), t2MapItems, item.DestState, int.Parse(item.LevelNumber), iMapNumber));
-                // Click code 6 marks a level point and 7 a travel point. Both use a 100x100 box
-                // centred on the item.
+                // A click on a level point starts its level, and on any other point moves there.
+                // Both use a 100x100 box centred on the item.
                 if(item.DestState == "Level")
-                    lstMouseClicks.Add(new MouseClick(new Rectangle(int.Parse(item.X) - 50, int.Parse(item.Y) - 50, 100, 100), 6, int.Parse(item.Index)));
+                    lstMouseClicks.Add(new MouseClick(new Rectangle(int.Parse(item.X) - 50, int.Parse(item.Y) - 50, 100, 100), Game1.MouseClickAction.StartLevel, int.Parse(item.Index)));
                 else
-                    lstMouseClicks.Add(new MouseClick(new Rectangle(int.Parse(item.X) - 50, int.Parse(item.Y) - 50, 100, 100), 7, int.Parse(item.Index)));
+                    lstMouseClicks.Add(new MouseClick(new Rectangle(int.Parse(item.X) - 50, int.Parse(item.Y) - 50, 100, 100), Game1.MouseClickAction.MoveTo, int.Parse(item.Index)));
                 // In trial mode an item with level number -2 is always locked, whatever the file
                 // says.
                 if (lstItems[lstItems.Count() - 1].LevelNumber == -2 && Game1.bIsTrialMode)
@@ -275,13 +274,12 @@ namespace ChesterClean
 
 
             v2KeyLoc = new Vector2(menuX, menuY);
-            // The five menu hit boxes are stacked 30 px apart below the key legend at MenuX/MenuY,
-            // with codes 1 to 5.
-            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 30, 154, 28), 1, 0));
-            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 60, 154, 28), 2, 0));
-            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 90, 154, 28), 3, 0));
-            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 120, 154, 28), 4, 0));
-            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 150, 154, 28), 5, 0));
+            // The five menu hit boxes are stacked 30 px apart below the key legend at MenuX/MenuY.
+            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 30, 154, 28), Game1.MouseClickAction.Shop, 0));
+            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 60, 154, 28), Game1.MouseClickAction.Bestiary, 0));
+            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 90, 154, 28), Game1.MouseClickAction.Credits, 0));
+            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 120, 154, 28), Game1.MouseClickAction.Options, 0));
+            lstMouseClicks.Add(new MouseClick(new Rectangle(menuX, menuY + 150, 154, 28), Game1.MouseClickAction.QuitMap, 0));
 
             // This needs lstItems already filled. The stored index must exist on this map, or the
             // call throws.
@@ -324,8 +322,6 @@ namespace ChesterClean
 
         public void Update(ContInput contInput, ContentManager content)
         {
-            GamePadState newState = contInput.GamepadState;
-
             GamePad.SetVibration(Global.contPlayer, 0f, 0f);
 
             // Parity sets the direction: an even value rises by 4 and an odd value falls by 4.
@@ -418,8 +414,6 @@ namespace ChesterClean
             }
             else if (!Game1.bDrawTransition)
             {
-                KeyboardState newState2 = Keyboard.GetState();
-
                 if (contInput.Press("Options"))
                 {
                     SoundMan.PlaySound(0, "song_chestersPad");

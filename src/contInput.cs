@@ -300,39 +300,39 @@ namespace ChesterClean
 
                 switch (iMouseOnNumber)
                 {
-                    case 5: //Quit
+                    case Game1.MouseClickAction.QuitMap:
                         Game1.strPopup = "quitMap";
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOn");
                         Game1.bLoading = true;
                         break;
-                    case 3: //Credits
+                    case Game1.MouseClickAction.Credits:
                         Game1.strPopup = "credits";
                         Game1.bLoading = true;
                         break;
-                    case 4: //Options
+                    case Game1.MouseClickAction.Options:
                         SoundMan.PlaySound((int)Global.Channel.Song, "song_chestersPad");
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOn");
                         Game1.currentState = Game1.GameState.MenuNew;
                         Game1.strActiveMenu = "Options";
                         Global.UpdateSettings();
                         break;
-                    case 1: //Shop
+                    case Game1.MouseClickAction.Shop:
                         Game1.strPopup = "shop";
                         Game1.bLoading = true;
                         break;
-                    case 2: //Bestiary
+                    case Game1.MouseClickAction.Bestiary:
                         Game1.strPopup = "bestiary";
                         Game1.bLoading = true;
                         break;
-                    case 6:
+                    case Game1.MouseClickAction.StartLevel:
                         Global.strLoadText = Game1.mapMain.Selection.LoadText;
                         Global.iLevel = Game1.mapMain.Selection.LevelNumber;
                         Game1.StartLevel(Game1.mapMain.Selection.Title);
                         break;
-                    case 7:
+                    case Game1.MouseClickAction.MoveTo:
                         Game1.mapMain.MoveTo(iMouseOnValue);
                         break;
-                    case 8:
+                    case Game1.MouseClickAction.Travel:
                         // As on the map's Select key, trial mode does not allow map travel; only
                         // the sound plays.
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOff");
@@ -348,26 +348,26 @@ namespace ChesterClean
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_bstClose");
                         Game1.lstMouseClicks.Clear();
                         break;
-                    case 19:
+                    case Game1.MouseClickAction.QuitGameCancel:
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOff");
                         Game1.strPopup = "";
                         // The prompt's regions go too, or a later click there would still quit.
                         Game1.lstMouseClicks.Clear();
                         break;
-                    case 21:
+                    case Game1.MouseClickAction.QuitGame:
                         Game1.bQuit = true;
                         break;
-                    case 18:
+                    case Game1.MouseClickAction.PressStart:
                         Game1.bStart = true;
                         break;
-                    case 10: //Toggle credits
+                    case Game1.MouseClickAction.CreditsPage: //Toggle credits
                         if (Game1.iDisplayCredits == 0)
                             Game1.iDisplayCredits = 1;
                         else
                             Game1.iDisplayCredits = 0;
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_menuTick");
                         break;
-                    case 11:
+                    case Game1.MouseClickAction.SaveQuit:
                         Game1.SaveData();
                         Game1.returnState = Game1.GameState.PressStart;
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_pauseOff");
@@ -376,11 +376,11 @@ namespace ChesterClean
                         Game1.t2Quit = null;
                         Game1.lstMouseClicks.Clear();
                         break;
-                    case 12: //Bestiary category change
+                    case Game1.MouseClickAction.ChangeBstCat:
                         SoundMan.PlaySound((int)Global.Channel.UI, "sound_bstCatChange");
                         Game1.bst.ActiveBst = iMouseOnValue;
                         break;
-                    case 13: //Bestiary index change
+                    case Game1.MouseClickAction.ChangeBstPage:
                         if (iMouseOnValue == 0)
                             Game1.bst.ChangeEntry(true);
                         else
