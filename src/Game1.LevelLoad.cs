@@ -352,18 +352,18 @@ namespace ChesterClean
                                 // passed to the constructor. Every other style adds its own
                                 // texture for the same Txtr key, and stage 3 loaded one for each
                                 // style.
-                                Game1.platforms[Game1.platforms.Count<Platform>() - 1].Image.Sheets.Add(this.dictStyleIds[str], this.lstDictPlats[this.strStyles[ind]][plat.pTxtr]);
+                                Game1.platforms[Game1.platforms.Count() - 1].Image.Sheets.Add(this.dictStyleIds[str], this.lstDictPlats[this.strStyles[ind]][plat.pTxtr]);
                             }
                             ind++;
                         }
 
-                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].Image.Texture = Global.iStyle;
-                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].GroundType = plat.pGround;
+                        Game1.platforms[Game1.platforms.Count() - 1].Image.Texture = Global.iStyle;
+                        Game1.platforms[Game1.platforms.Count() - 1].GroundType = plat.pGround;
 
                         if (bool.Parse(plat.pVanish))
-                        { Game1.platforms[Game1.platforms.Count<Platform>() - 1].On = false; }
+                        { Game1.platforms[Game1.platforms.Count() - 1].On = false; }
 
-                        Game1.platforms[Game1.platforms.Count<Platform>() - 1].TimeOffset = float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture);
+                        Game1.platforms[Game1.platforms.Count() - 1].TimeOffset = float.Parse(plat.pTimeOffset, System.Globalization.CultureInfo.InvariantCulture);
 
                         // iLastGroupId ends as the highest group id in the map. It is only raised
                         // here and is not reset in stage 0, so a value left over from an earlier
@@ -488,7 +488,7 @@ namespace ChesterClean
                         { eff = SpriteEffects.None; }
 
                         Game1.sprites.Add(new Sprite(this.lstDictBgSprites[this.strStyles[0]][bgSprite.sTxtr], position, width, height, 0, 0, layer));
-                        this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
+                        this.iLastSprite = Game1.sprites.Count() - 1;
                         int ind = 0;
                         foreach (string style in this.strStyles)
                         {
@@ -627,7 +627,7 @@ namespace ChesterClean
                                 eff = SpriteEffects.None;
                             }
                             Game1.sprites.Add(new Sprite(this.lstDictSprites[this.strStyles[0]][sprite.sTxtr], position, width, height, frame, row, layer));
-                            this.iLastSprite = Game1.sprites.Count<Sprite>() - 1;
+                            this.iLastSprite = Game1.sprites.Count() - 1;
                             int ind = 0;
                             foreach (string style in this.strStyles)
                             {

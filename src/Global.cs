@@ -505,7 +505,6 @@ namespace ChesterClean
     {
       int iTemp = 0;
       string[] strLstTemp;
-      string strTemp2;
       int[] iTemp3;
       int iTempCounter;
       switch (strToLoad)
